@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Empty component. Attaching it adds no behaviour.
+/// </summary>
+public class ActorActionInput : MonoBehaviour
+{
+
+}

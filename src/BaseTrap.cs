@@ -1,0 +1,42 @@
+using DG.Tweening;
+using UnityEngine;
+
+public class BaseTrap : MonoBehaviour
+{
+    [SerializeField, Header("陷阱类型")]
+    protected TrapType type;
+
+
+    protected virtual void OnBecameInvisible()
+    {
+    }
+
+    protected virtual void OnBecameVisible()
+    {
+    }
+    /// <summary>
+    /// 摧毁时
+    /// </summary>
+    protected virtual void OnDestroy()
+    {
+        // Kills every playing DOTween tween, not just this trap's. It walks backwards over the
+        // list.
+        var tweens = DOTween.PlayingTweens();
+        if (tweens == null)
+        {
+            return;
+        }
+        for (int i = tweens.Count - 1; i >= 0; --i)
+        {
+            tweens[i].Kill();
+        }
+    }
+
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+    }
+
+    private void OnTriggerExit2D(Collider2D collision)
+    {
+    }
+}
