@@ -2,6 +2,9 @@ using UnityEngine;
 using System;
 using ETModel;
 using System.Text;
+using Adunion;
+using Adunion.TT;
+using AD.Platform.Android.MetaAd;
 
 /// <summary>
 /// Static bridge to ADMgr. It picks a network in the configured order, holds the callbacks of the

@@ -11,6 +11,7 @@ public enum MapType
     Door,
     Connect,
     CountDown,
+    None,
 }
 /// <summary>
 /// Drives the locally controlled player: physics every fixed step, plus reporting pickups,

@@ -10,6 +10,8 @@ namespace ETModel
         Ready,
         InGame,
         GameOver,
+        Menu,
+        ChoiceRole,
     }
 
     /// <summary>

@@ -1,0 +1,7 @@
+/// <summary>
+/// UIManager 里的面板名
+/// </summary>
+public static class UIType
+{
+    public const string UIDisconnect = "UIDisconnect";
+}
