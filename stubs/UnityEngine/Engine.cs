@@ -1,15 +1,16 @@
 // Stand-in for Unity's player loop, MonoBehaviour, coroutines, Invoke, Instantiate/Destroy, Time and
 // scene loading. The host drives it through the static class UnityEngine.Engine:
-//   Engine.Step(dt)                      one frame: scene loads, Start, fixed steps (FixedUpdate +
-//                                        2D physics) at Time.fixedDeltaTime, Update, Invoke and
-//                                        coroutines, tween hook, LateUpdate, end-of-frame coroutines,
-//                                        then the frame's Destroy calls.
-//   Engine.RegisterScene(index, name, build)  builder run when SceneManager loads that scene.
-//   Engine.Prefab(name, build)           builds a prefab (asset, never messaged) to Instantiate.
-//   Engine.SetLayerName(layer, name)     the table behind LayerMask.NameToLayer / GetMask.
-//   Engine.UnitySendMessage(obj, method, arg)  what the Android side's UnitySendMessage does.
-//   Engine.Reset()                       forgets every object, scene, prefab and timer (tests).
-// Time runs on the dt given to Step (realtimeSinceStartup too), so runs are repeatable.
+//   Engine.Step(dt)          one frame: pending scene loads, Start, fixed steps of Time.fixedDeltaTime
+//                            (FixedUpdate + 2D physics), Update, Invoke, coroutines, FrameUpdate (the
+//                            DOTween hook), LateUpdate, end-of-frame coroutines, the frame's Destroys.
+//   Engine.Run(seconds)      Step at 60 frames a second (stops early once Application.Quit ran).
+//   Engine.RegisterScene(index, name, build)  what SceneManager.LoadScene(Async) builds for that scene.
+//   Engine.Prefab(name, build) / MakeAsset(go)  prefab assets: never messaged, kept across loads.
+//   Engine.Build(action)     runs action holding Awake/OnEnable back until it returns (as scene loads do).
+//   Engine.SetLayerName(layer, name)  the table behind LayerMask.NameToLayer / GetMask.
+//   Engine.UnitySendMessage(obj, method, arg)  the Android side's UnitySendMessage.
+//   Engine.Reset()           forgets every object, scene, prefab, timer and tween (between tests).
+// Time (realtimeSinceStartup too) runs on the dt given to Step, so runs are repeatable.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -260,6 +261,9 @@ namespace UnityEngine
             return go.sceneHandle == activeScene.handle ? activeScene : new Scene(go.sceneHandle, "", -1);
         }
 
+        /// <summary>The live root objects, those kept across loads included (what the host's dump prints).</summary>
+        public static GameObject[] Roots() => objects.FindAll(g => !g.destroyed && g.transform.parentT == null && !g.isAsset).ToArray();
+
         internal static List<GameObject> SceneRoots()
         {
             return objects.FindAll(g => !g.destroyed && g.transform.parentT == null && !g.isAsset && !g.keepOnLoad);
@@ -371,17 +375,20 @@ namespace UnityEngine
                     }
                     any = true;
                     var ps = m.GetParameters();
-                    object[] args = null;
-                    if (ps.Length == 1)
+                    object v = value;
+                    try
                     {
-                        object v = value;
-                        if (v != null && !ps[0].ParameterType.IsInstanceOfType(v))
+                        if (ps.Length == 1 && v != null && !ps[0].ParameterType.IsInstanceOfType(v))
                         {
                             v = Convert.ChangeType(v, ps[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture);
                         }
-                        args = new[] { v };
                     }
-                    Call(b, m, args);
+                    catch (Exception e)
+                    {
+                        Debug.LogException(e);
+                        continue;
+                    }
+                    Call(b, m, ps.Length == 1 ? new[] { v } : null);
                 }
             }
             return any;
@@ -438,9 +445,9 @@ namespace UnityEngine
                 b.enabledCalled = false;
                 Send(b, m.OnDisable);
             }
-            if (!live)
+            if (!live && coroutines.Count > 0)
             {
-                coroutines.RemoveAll(c => c.owner == b);
+                coroutines.RemoveAll(c => ReferenceEquals(c.owner, b));
             }
         }
 

@@ -107,7 +107,6 @@ namespace UnityEngine
                 if (value == RigidbodyType2D.Static)
                 {
                     vel = Vector2.zero;
-                    angularVelocity = 0f;
                 }
             }
         }
@@ -130,7 +129,6 @@ namespace UnityEngine
             }
         }
 
-        public float angularVelocity { get; set; }
         public float gravityScale { get; set; } = 1f;
         public float mass { get; set; } = 1f;
         public float drag { get; set; }
@@ -148,12 +146,6 @@ namespace UnityEngine
         {
             get => transform.position;
             set => transform.position = new Vector3(value.x, value.y, transform.position.z);
-        }
-
-        public float rotation
-        {
-            get => transform.eulerAngles.z;
-            set => transform.rotation = Quaternion.Euler(0, 0, value);
         }
 
         internal override void Added() => Physics2D.bodies.Add(this);
