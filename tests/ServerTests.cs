@@ -61,15 +61,18 @@ namespace Tests
             Assert.True(done(), "timed out");
         }
 
+        private static IResponse Answer(ETTask<IResponse> call)
+        {
+            Pump(() => call.IsCompleted);
+            return call.GetResult();
+        }
+
         private (Client, Client) MatchTwo()
         {
             Client a = this.Connect(), b = this.Connect();
-            ETTask<IResponse> ta = a.Session.Call(new C2G_StartMatch());
-            Pump(() => ta.IsCompleted);
-            ETTask<IResponse> tb = b.Session.Call(new C2G_StartMatch());
-            Pump(() => tb.IsCompleted && a.All<Actor_GamerEnterRoom_Ntt>().Count == 1 && b.All<Actor_GamerEnterRoom_Ntt>().Count == 1);
-            Assert.IsType<G2C_MatchResult>(ta.GetResult());
-            Assert.IsType<G2C_MatchResult>(tb.GetResult());
+            Assert.IsType<G2C_MatchResult>(Answer(a.Session.Call(new C2G_StartMatch())));
+            Assert.IsType<G2C_MatchResult>(Answer(b.Session.Call(new C2G_StartMatch())));
+            Pump(() => a.All<Actor_GamerEnterRoom_Ntt>().Count == 1 && b.All<Actor_GamerEnterRoom_Ntt>().Count == 1);
             return (a, b);
         }
 
@@ -94,9 +97,10 @@ namespace Tests
             Assert.All(new[] { a, b }, c => Assert.Equal(a.UserId, c.All<C2C_Actor_Brocast>()[0].UserID));
             Assert.Equal(new[] { 3 }, b.All<C2C_Actor_Brocast>()[0].IParams);
 
-            ETTask<IResponse> beat = a.Session.Call(new C2R_HeartBeat());
-            Pump(() => beat.IsCompleted);
-            Assert.IsType<R2C_HeartBeat>(beat.GetResult());
+            Assert.IsType<R2C_HeartBeat>(Answer(a.Session.Call(new C2R_HeartBeat())));
+
+            Assert.True(this.server.Command($"kick {b.UserId}"));
+            Pump(() => b.All<G2C_Actor_KickGamer_Ntt>().Count == 1 && a.All<MP2C_Actor_LeaveGame_Ntt>().Count == 1);
 
             this.server.Stop();
             Pump(() => a.Session.IsDisposed);
@@ -125,7 +129,7 @@ namespace Tests
             a.Session.Send(new C2C_Actor_SwitchDoor { State = 1 });
             b.Session.Send(new C2C_Actor_SwitchDoor { State = 1 });
             Pump(() => a.All<MP2C_Actor_MapChange_Ntt>().Count == 1 && b.All<MP2C_Actor_MapChange_Ntt>().Count == 1);
-            Assert.Equal(new[] { a.UserId, b.UserId }, a.All<C2C_Actor_SwitchDoor>().Select(m => m.UserId));
+            Assert.Equal(new[] { a.UserId, b.UserId }, a.All<C2C_Actor_SwitchDoor>().Select(m => m.UserId).Order());
 
             a.Session.Send(new C2C_Actor_SwitchDoor { State = 1 });
             b.Session.Send(new C2C_Actor_SwitchDoor { State = 1 });

@@ -92,11 +92,12 @@ namespace Server
             this.players[p.UserId] = p;
             session.OnMessage += (s, message) => this.OnMessage(p, message);
             session.Closed += s => this.OnClosed(p);
-            Log($"{p.UserId} connected from {session.RemoteAddress}");
+            Log($"{p.UserId} connected");
         }
 
         /// <summary>
-        /// A console command: "kick USERID". Returns false for an unknown command.
+        /// A console command: "kick USERID" (the kicked client goes back to its home page without
+        /// telling the server, so he also leaves his room). Returns false for an unknown command.
         /// </summary>
         public bool Command(string line)
         {
@@ -107,6 +108,8 @@ namespace Server
                 {
                     Log($"kick {id}");
                     Send(p, new G2C_Actor_KickGamer_Ntt());
+                    this.queue.Remove(p);
+                    this.LeaveRoom(p);
                 }
                 else
                 {

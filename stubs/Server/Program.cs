@@ -60,7 +60,16 @@ namespace Server
             OneThreadSynchronizationContext context = OneThreadSynchronizationContext.Instance;
             SynchronizationContext.SetSynchronizationContext(context);
             GameServer server = new GameServer();
-            (int Port, int HttpPort) bound = server.Start(port, httpPort, players, levels, res);
+            (int Port, int HttpPort) bound;
+            try
+            {
+                bound = server.Start(port, httpPort, players, levels, res);
+            }
+            catch (System.Net.Sockets.SocketException e)
+            {
+                Console.Error.WriteLine($"cannot listen on 127.0.0.1:{port} / {httpPort}: {e.Message}");
+                return 1;
+            }
             GameServer.Log($"ready: game 127.0.0.1:{bound.Port}, resources http://127.0.0.1:{bound.HttpPort} from {Path.GetFullPath(res)}, {players} players per room, {levels} levels");
 
             bool quit = false;
