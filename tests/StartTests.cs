@@ -1,4 +1,4 @@
-using System.IO;
+using System.Reflection;
 using System.Linq;
 using ETModel;
 using UnityEngine;
@@ -26,7 +26,8 @@ namespace Tests
                 Assert.NotNull(GameObject.Find("CSJRewardADMgr"));
                 Assert.NotNull(GameObject.Find("Version"));
                 Assert.NotEqual("", LocalDB.GetPlayerRegistTime());
-                Assert.True(File.Exists(Path.Combine(run.DataPath, "sdcard", "picopark", Application.identifier, "player.json")));
+                Assert.True(PlayerPrefs.HasKey("PlayerAcount_"));
+                Assert.True(run.RunUntil(() => typeof(DataPersist).GetField("playerData", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null) != null, 1));
                 HeartBeatComponent.Ping = -1;
                 Assert.True(run.RunUntil(() => HeartBeatComponent.Ping >= 0, 12));
             }
