@@ -78,5 +78,22 @@ namespace Tests
             Assert.Equal(2, gamer.RoomID);
             Game.Close();
         }
+
+        [Fact]
+        public void EventSystemUpdateRunsHeartBeatUpdate()
+        {
+            GameRun.ResetStatics();
+            Game.EventSystem.Add(typeof(GamerFactory).Assembly);
+            ClientStaticConfig.Instance = new ClientStaticConfig { HeartBeatInterval = 5 };
+            HeartBeatComponent beat = Game.Scene.AddComponent<HeartBeatComponent>();
+            UnityEngine.Engine.Step(0.5f);
+
+            Game.EventSystem.Update();
+            Game.EventSystem.Update();
+
+            Assert.Equal(5, beat.HeartBeatInterval);
+            Assert.Equal(1f, beat.HeartBeatTimer, 3);
+            GameRun.ResetStatics();
+        }
     }
 }
