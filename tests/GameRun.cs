@@ -11,22 +11,30 @@ using UnityEngine;
 namespace Tests
 {
     /// <summary>
-    /// One game run as a player runs it, in this process: the server stand-in on the ports the
-    /// config names, the host's scenes from the boot scene on, and the host's commands. Game time
-    /// runs about fifteen times faster than real time.
+    /// One game run as a player runs it, in this process: the server stand-in on free ports, the
+    /// host's scenes from the boot scene on, and the host's commands. Game time runs about fifteen
+    /// times faster than real time.
     /// </summary>
     public sealed class GameRun : IDisposable
     {
         public readonly GameServer Server = new GameServer();
         public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
+        public int Port;
+
         public GameRun(int players = 1, int levels = 4, string resDir = null, bool start = true)
         {
             ResetStatics();
             Directory.CreateDirectory(this.DataPath);
             Application.persistentDataPath = this.DataPath;
-            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:20002");
-            this.Server.Start(20001, 20002, players, levels, resDir ?? Program.FindRes());
+            // The server on free ports, with a copy of res/ whose config names its game port.
+            string res = Path.Combine(this.DataPath, "res");
+            CopyFolder(resDir ?? Program.FindRes(), res);
+            (int port, int httpPort) = this.Server.Start(0, 0, players, levels, res);
+            string config = Directory.GetFiles(res, "ClientStaticConfig_*.json", SearchOption.AllDirectories).Single();
+            File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1:20001", "127.0.0.1:" + port));
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + httpPort);
+            this.Port = port;
             if (start)
             {
                 Host.Program.Start();
@@ -36,6 +44,16 @@ namespace Tests
         /// <summary>
         /// Forgets the engine, ET and the game's static state left by an earlier run in this process.
         /// </summary>
+        private static void CopyFolder(string from, string to)
+        {
+            foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+            {
+                string target = Path.Combine(to, Path.GetRelativePath(from, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+        }
+
         public static void ResetStatics()
         {
             Engine.Reset();
@@ -142,10 +160,10 @@ namespace Tests
         public readonly Session Session;
         public readonly List<object> Got = new List<object>();
 
-        public Peer()
+        public Peer(GameRun run)
         {
             NetOuterComponent net = ComponentFactory.Create<NetOuterComponent>();
-            this.Session = net.Create("127.0.0.1:20001");
+            this.Session = net.Create("127.0.0.1:" + run.Port);
             this.Session.OnMessage += (s, m) => this.Got.Add(m);
         }
 

@@ -66,7 +66,7 @@ namespace Tests
             {
                 run.RunUntil(() => GlobalData.isConnect && GameObject.Find("Btn_StartMatch") != null);
                 run.Do("click Btn_StartMatch");
-                Peer peer = new Peer();
+                Peer peer = new Peer(run);
                 peer.Session.Call(new C2G_StartMatch()).Coroutine();
                 Assert.True(run.RunUntil(() => peer.All<Actor_GamerEnterRoom_Ntt>().Count == 1 && PlayerController.Instance != null));
                 peer.Send(new C2MP_Actor_LoadSceneOver_Ntt());
@@ -80,7 +80,7 @@ namespace Tests
                 Assert.Equal(BornPoint.s_Instance.GetPosion(mine.id).x, mine.transform.position.x, 1);
                 Assert.NotSame(mine.GetComponentInChildren<SpriteRenderer>().material, other.GetComponentInChildren<SpriteRenderer>().material);
 
-                Peer late = new Peer();
+                Peer late = new Peer(run);
                 late.Session.Call(new C2G_StartMatch()).Coroutine();
                 Assert.True(run.RunUntil(() => GameController.Instance.allActors.Count == 3));
                 Assert.Equal(2, GameController.Instance.allActors.Keys.Max());
@@ -94,7 +94,7 @@ namespace Tests
             {
                 run.RunUntil(() => GlobalData.isConnect && GameObject.Find("Btn_StartMatch") != null);
                 run.Do("click Btn_StartMatch");
-                Peer peer = new Peer();
+                Peer peer = new Peer(run);
                 peer.Session.Call(new C2G_StartMatch()).Coroutine();
                 run.RunUntil(() => peer.All<Actor_GamerEnterRoom_Ntt>().Count == 1 && PlayerController.Instance != null);
                 peer.Send(new C2MP_Actor_LoadSceneOver_Ntt());
