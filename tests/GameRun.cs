@@ -22,6 +22,13 @@ namespace Tests
 
         public int Port;
 
+        static GameRun()
+        {
+            // The in-process server, the resource host and the game's sockets all take pool
+            // threads; on a small machine a starved pool stalls a login for seconds.
+            ThreadPool.SetMinThreads(16, 16);
+        }
+
         public GameRun(int players = 1, int levels = 4, string resDir = null, bool start = true)
         {
             ResetStatics();

@@ -224,11 +224,12 @@ namespace ETModel
                         {
                             break;
                         }
-                        // Only remote actors move to layer 10. The local player's layer is left as
-                        // it is.
+                        // Only remote actors move to layer 10, marked reborn so they jump to their
+                        // next synced spot. The local player's layer is left as it is.
                         if (!gamer.hasLocalControl)
                         {
                             gamer.actor.gameObject.layer = 10;
+                            gamer.actor.rebirth = true;
                         }
                     }
                     break;

@@ -40,6 +40,10 @@ namespace ETModel
                 {
                     await Game.Scene.GetComponent<TimerComponent>().WaitAsync(100);
                 }
+                // 更新界面每秒刷新一次进度, 留两秒显示下载完的进度和速度, 再关掉更新界面
+                await Game.Scene.GetComponent<TimerComponent>().WaitAsync(2000);
+                Game.Scene.GetComponent<UIComponent>().Remove("UIDownLoaing");
+                Game.Scene.GetComponent<UIComponent>().Remove("UILoading");
             }
 
             await LoginHelper.OnReconnectLoginAsync();
