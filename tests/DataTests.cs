@@ -18,7 +18,7 @@ namespace Tests
     {
         private static bool Loaded => typeof(DataPersist).GetField("playerData", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null) != null;
 
-        private static string PlayerFile(GameRun run) => Path.Combine(run.DataPath, "sdcard", "picopark", Application.identifier, "player.json");
+        private static string PlayerFile(GameRun run) => Path.Combine(run.DataPath, "sdcard", (string)typeof(DataPersist).GetField("BASE_PATH", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null), Application.identifier, "player.json");
 
         /// <summary>
         /// The player's data a data folder keeps: the external storage folder and PlayerPrefs.
