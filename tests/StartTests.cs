@@ -16,6 +16,21 @@ namespace Tests
     {
         private static string MatchText => GameObject.Find("Btn_StartMatch").GetComponentInChildren<Text>().text;
 
+        /// <summary>
+        /// The local player and a peer match into one room and both report their map loaded.
+        /// </summary>
+        private static Peer EnterWithPeer(GameRun run)
+        {
+            run.RunUntil(() => GlobalData.isConnect && GameObject.Find("Btn_StartMatch") != null);
+            run.Do("click Btn_StartMatch");
+            Peer peer = new Peer(run);
+            peer.Session.Call(new C2G_StartMatch()).Coroutine();
+            Assert.True(run.RunUntil(() => peer.All<Actor_GamerEnterRoom_Ntt>().Count == 1 && PlayerController.Instance != null));
+            peer.Send(new C2MP_Actor_LoadSceneOver_Ntt());
+            Assert.True(run.RunUntil(() => GameControllerComponent.curGameState == GameState.InGame));
+            return peer;
+        }
+
         [Fact]
         public void StartLoadsConfigLogsInAndOpensGameLogin()
         {
@@ -64,13 +79,7 @@ namespace Tests
         {
             using (GameRun run = new GameRun(players: 2))
             {
-                run.RunUntil(() => GlobalData.isConnect && GameObject.Find("Btn_StartMatch") != null);
-                run.Do("click Btn_StartMatch");
-                Peer peer = new Peer(run);
-                peer.Session.Call(new C2G_StartMatch()).Coroutine();
-                Assert.True(run.RunUntil(() => peer.All<Actor_GamerEnterRoom_Ntt>().Count == 1 && PlayerController.Instance != null));
-                peer.Send(new C2MP_Actor_LoadSceneOver_Ntt());
-                Assert.True(run.RunUntil(() => GameControllerComponent.curGameState == GameState.InGame));
+                Peer peer = EnterWithPeer(run);
 
                 Assert.Equal(GameControllerComponent.Instance.MapStep, SceneManager.GetActiveScene().buildIndex);
                 Assert.Equal(2, GameController.Instance.allActors.Count);
@@ -92,13 +101,7 @@ namespace Tests
         {
             using (GameRun run = new GameRun(players: 2))
             {
-                run.RunUntil(() => GlobalData.isConnect && GameObject.Find("Btn_StartMatch") != null);
-                run.Do("click Btn_StartMatch");
-                Peer peer = new Peer(run);
-                peer.Session.Call(new C2G_StartMatch()).Coroutine();
-                run.RunUntil(() => peer.All<Actor_GamerEnterRoom_Ntt>().Count == 1 && PlayerController.Instance != null);
-                peer.Send(new C2MP_Actor_LoadSceneOver_Ntt());
-                Assert.True(run.RunUntil(() => GameControllerComponent.curGameState == GameState.InGame));
+                Peer peer = EnterWithPeer(run);
                 run.Run(1);
 
                 Transform me = PlayerController.Instance.transform;
