@@ -110,12 +110,6 @@ namespace ETModel
             return this.Complete(null);
         }
 
-        public static ETTask<T> FromResult(T value)
-        {
-            ETTask<T> task = new ETTask<T>();
-            task.TrySetResult(value);
-            return task;
-        }
     }
 
     [AsyncMethodBuilder(typeof(AsyncETVoidMethodBuilder))]

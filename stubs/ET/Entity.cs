@@ -16,10 +16,6 @@ namespace ETModel
             return Interlocked.Increment(ref value);
         }
 
-        public static long GenerateId()
-        {
-            return GenerateInstanceId();
-        }
     }
 
     public abstract class Component : Object, IDisposable

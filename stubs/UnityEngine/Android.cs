@@ -245,8 +245,6 @@ namespace UnityEngine
         public void Set<T>(string fieldName, T val) => peer.Set(fieldName, val);
         public T GetStatic<T>(string fieldName) => Convert<T>(peer.Get(fieldName));
         public void SetStatic<T>(string fieldName, T val) => peer.Set(fieldName, val);
-        public IntPtr GetRawObject() => IntPtr.Zero;
-        public IntPtr GetRawClass() => IntPtr.Zero;
 
         public void Dispose()
         {

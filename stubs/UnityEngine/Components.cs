@@ -16,7 +16,6 @@ namespace UnityEngine
         public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         public int pixelWidth => (int)(Screen.width * rect.width);
         public int pixelHeight => (int)(Screen.height * rect.height);
@@ -44,11 +43,6 @@ namespace UnityEngine
             return new Vector3(p.x + (v.x - 0.5f) * 2f * orthographicSize * aspect, p.y + (v.y - 0.5f) * 2f * orthographicSize, p.z + v.z);
         }
 
-        public Vector3 WorldToViewportPoint(Vector3 w)
-        {
-            var p = transform.position;
-            return new Vector3((w.x - p.x) / (2f * orthographicSize * aspect) + 0.5f, (w.y - p.y) / (2f * orthographicSize) + 0.5f, w.z - p.z);
-        }
     }
 
     public sealed class Sprite : Object
@@ -85,7 +79,6 @@ namespace UnityEngine
         public Shader shader { get; set; }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 
-        public bool HasProperty(string name) => props.ContainsKey(name);
         public void SetColor(string name, Color value) => props[name] = value;
         public Color GetColor(string name) => props.TryGetValue(name, out var v) && v is Color c ? c : Color.white;
         public void SetFloat(string name, float value) => props[name] = value;
@@ -122,8 +115,6 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
     }
 
     public class LineRenderer : Renderer
@@ -136,40 +127,21 @@ namespace UnityEngine
             set => Array.Resize(ref points, Math.Max(0, value));
         }
 
-        public float startWidth { get; set; } = 1f;
-        public float endWidth { get; set; } = 1f;
-        public bool useWorldSpace { get; set; } = true;
-
         public void SetPosition(int index, Vector3 position) => points[index] = position;
-        public Vector3 GetPosition(int index) => points[index];
-    }
-
-    public class RuntimeAnimatorController : Object
-    {
     }
 
     public class Animator : Behaviour
     {
         [NonSerialized] readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public float speed { get; set; } = 1f;
         public string currentState { get; private set; } = "";
 
         void Put(string name, object value) => parameters[name] = value;
 
         public void SetBool(string name, bool value) => Put(name, value);
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
         public void SetFloat(string name, float value) => Put(name, value);
         public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
-        public void SetInteger(string name, int value) => Put(name, value);
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
-
-        public void SetTrigger(string name)
-        {
-            parameters[name] = true;
-            Debug.Log("[Animator] " + this.name + " trigger " + name);
-        }
 
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
         {
@@ -185,23 +157,12 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        [NonSerialized] bool playing;
-
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
-        public float volume { get; set; } = 1f;
-        public bool isPlaying => playing && go.IsLive;
 
         public void Play()
         {
-            playing = true;
             Debug.Log("[Audio] " + name + " plays " + (clip != null ? clip.name : "nothing") + (loop ? " (loop)" : ""));
         }
-
-        public void PlayOneShot(AudioClip c, float volumeScale = 1f) => Debug.Log("[Audio] " + name + " plays " + (c != null ? c.name : "nothing"));
-        public void Stop() => playing = false;
-        public void Pause() => playing = false;
     }
 }

@@ -1062,7 +1062,6 @@ namespace UnityEngine
 
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(this, c => c == routine);
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(this, c => c.routine == routine);
-        public void StopAllCoroutines() => Engine.StopCoroutine(this, c => true);
 
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time, 0f);
 
@@ -1171,8 +1170,6 @@ namespace UnityEngine
         static float dt, udt, smooth = 1f / 60f;
 
         public static float time => (float)(inFixedStep ? fixedTimeD : timeD);
-        public static float unscaledTime => (float)realtimeD;
-        public static float fixedTime => (float)fixedTimeD;
         public static float realtimeSinceStartup => (float)realtimeD;
         public static float deltaTime => inFixedStep ? fixedDeltaTime : dt;
         public static float unscaledDeltaTime => inFixedStep ? fixedDeltaTime : udt;
@@ -1227,14 +1224,6 @@ namespace UnityEngine.SceneManagement
 
         public string name => sceneName;
         public int buildIndex => index;
-        public bool isLoaded => handle != 0 && handle == Engine.activeScene.handle;
-        public bool IsValid() => handle != 0;
-
-        public GameObject[] GetRootGameObjects()
-        {
-            int h = handle;
-            return Engine.SceneRoots().FindAll(g => g.sceneHandle == h).ToArray();
-        }
 
         public static bool operator ==(Scene a, Scene b) => a.handle == b.handle;
         public static bool operator !=(Scene a, Scene b) => a.handle != b.handle;

@@ -12,7 +12,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
-    public enum ForceMode2D { Force = 0, Impulse = 1 }
 
     [Flags]
     public enum RigidbodyConstraints2D
@@ -32,8 +31,6 @@ namespace UnityEngine
         public int value { get => mask; set => mask = value; }
         public static implicit operator int(LayerMask m) => m.mask;
         public static implicit operator LayerMask(int v) => new LayerMask { mask = v };
-
-        public static string LayerToName(int layer) => Engine.layerNames.TryGetValue(layer, out var n) ? n : "";
 
         public static int NameToLayer(string layerName)
         {
@@ -95,7 +92,6 @@ namespace UnityEngine
     {
         RigidbodyType2D type;
         Vector2 vel;
-        [NonSerialized] internal Vector2? movePosition;
         [NonSerialized] internal Rigidbody2D carrier;
 
         public RigidbodyType2D bodyType
@@ -152,41 +148,13 @@ namespace UnityEngine
         internal override void Removed() => Physics2D.bodies.Remove(this);
         internal bool Active => !destroyed && simulated && go.IsLive;
 
-        public void MovePosition(Vector2 p) => movePosition = p;
-
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
-        {
-            if (type != RigidbodyType2D.Dynamic)
-            {
-                return;
-            }
-            vel += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
-        }
-    }
-
-    public struct ContactPoint2D
-    {
-        public Vector2 point { get; internal set; }
-        public Vector2 normal { get; internal set; }
-        public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
-        public Rigidbody2D otherRigidbody { get; internal set; }
     }
 
     public class Collision2D
     {
-        internal ContactPoint2D[] contactArray;
-
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
         public Rigidbody2D rigidbody { get; internal set; }
-        public Rigidbody2D otherRigidbody { get; internal set; }
-        public Vector2 relativeVelocity { get; internal set; }
         public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
-        public Transform transform => gameObject.transform;
-        public ContactPoint2D[] contacts => contactArray;
-        public int contactCount => contactArray.Length;
-        public ContactPoint2D GetContact(int index) => contactArray[index];
     }
 
     public struct RaycastHit2D
@@ -204,22 +172,17 @@ namespace UnityEngine
     public class Joint2D : Behaviour
     {
         public Rigidbody2D connectedBody { get; set; }
-        public bool enableCollision { get; set; }
     }
 
     public class AnchoredJoint2D : Joint2D
     {
         public Vector2 anchor { get; set; }
-        public Vector2 connectedAnchor { get; set; }
-        public bool autoConfigureConnectedAnchor { get; set; } = true;
     }
 
     public class SpringJoint2D : AnchoredJoint2D
     {
         public float frequency { get; set; } = 1f;
-        public float dampingRatio { get; set; }
         public float distance { get; set; } = 1f;
-        public bool autoConfigureDistance { get; set; } = true;
     }
 
     public static class Physics2D
@@ -319,12 +282,6 @@ namespace UnityEngine
             {
                 if (!rb.Active)
                 {
-                    continue;
-                }
-                if (rb.movePosition.HasValue && rb.bodyType != RigidbodyType2D.Static)
-                {
-                    rb.position = rb.movePosition.Value;
-                    rb.movePosition = null;
                     continue;
                 }
                 if (rb.bodyType == RigidbodyType2D.Static)
@@ -537,22 +494,7 @@ namespace UnityEngine
             if (kind >= 3)
             {
                 var otherBody = other.destroyed || other.go == null ? null : other.attachedRigidbody;
-                Rect A = self.Box, B = other.go == null ? A : other.Box;
-                float ox = Overlap(A, B, 0), oy = Overlap(A, B, 1);
-                var normal = ox < oy ? new Vector2(A.center.x < B.center.x ? -1 : 1, 0) : new Vector2(0, A.center.y < B.center.y ? -1 : 1);
-                var point = new Vector2((Math.Max(A.xMin, B.xMin) + Math.Min(A.xMax, B.xMax)) / 2, (Math.Max(A.yMin, B.yMin) + Math.Min(A.yMax, B.yMax)) / 2);
-                var rel = (otherBody != null ? otherBody.velocity : Vector2.zero) - (selfBody != null ? selfBody.velocity : Vector2.zero);
-                arg = new Collision2D
-                {
-                    collider = other, otherCollider = self, rigidbody = otherBody, otherRigidbody = selfBody, relativeVelocity = rel,
-                    contactArray = new[]
-                    {
-                        new ContactPoint2D
-                        {
-                            point = point, normal = normal, collider = other, otherCollider = self, otherRigidbody = selfBody,
-                        },
-                    },
-                };
+                arg = new Collision2D { collider = other, rigidbody = otherBody };
             }
             Engine.SendPhysics(self.go, kind, arg);
             if (selfBody != null && selfBody.go != self.go)
