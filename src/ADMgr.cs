@@ -28,37 +28,37 @@ public class ADMgr : SingletonComponent<ADMgr>
 
     public void TriggerADLoadOk(EADSDKType type, string msg)
     {
-        OnADLoadOk(type, msg);
+        OnADLoadOk?.Invoke(type, msg);
     }
 
     public void TriggerADLoadFail(EADSDKType type, string msg)
     {
-        OnADLoadFail(type, msg);
+        OnADLoadFail?.Invoke(type, msg);
     }
 
     public void TriggerADShow(EADSDKType type, string msg)
     {
-        OnADShow(type, msg);
+        OnADShow?.Invoke(type, msg);
     }
 
     public void TriggerADClose(EADSDKType type, string msg)
     {
-        OnADClose(type, msg);
+        OnADClose?.Invoke(type, msg);
     }
 
     public void TriggerADComplete(EADSDKType type, string msg)
     {
-        OnADComplete(type, msg);
+        OnADComplete?.Invoke(type, msg);
     }
 
     public void TriggerADClicked(EADSDKType type, string msg)
     {
-        OnADClicked(type, msg);
+        OnADClicked?.Invoke(type, msg);
     }
 
     public void TriggerADSkiped(EADSDKType type, string msg)
     {
-        OnADSkiped(type, msg);
+        OnADSkiped?.Invoke(type, msg);
     }
     #endregion
 
@@ -66,9 +66,10 @@ public class ADMgr : SingletonComponent<ADMgr>
     {
         get
         {
-            if (!string.IsNullOrEmpty("UUID"))
+            string uuid = UnityEngine.SystemInfo.deviceUniqueIdentifier;
+            if (!string.IsNullOrEmpty(uuid))
             {
-                return "UUID";
+                return uuid;
             }
 
             return "user123";

@@ -58,8 +58,7 @@ public class Actor : MonoBehaviour
     void Awake()
     {
 
-        // boxCollider2D must already be assigned here, since it is read before anything else in
-        // Awake.
+        boxCollider2D = GetComponent<BoxCollider2D>();
         lineRenderer = boxCollider2D.GetComponent<LineRenderer>();
         springJoint = GetComponent<SpringJoint2D>();
         rigidbody2D = GetComponent<Rigidbody2D>();
@@ -124,9 +123,8 @@ public class Actor : MonoBehaviour
         lineRenderer.SetPosition(0, leftHand.position);
         lineRenderer.SetPosition(1, nextActor.rightHand.position);
         springJoint.enabled = true;
-        // connectedBody is set only the first time, so a later call with a different actor keeps
-        // the old body.
-        if (springJoint.connectedBody == null)
+        // connectedBody follows the neighbour, so a later call with a different actor takes its body.
+        if (springJoint.connectedBody != nextActor.rigidbody2D)
         {
             springJoint.connectedBody = nextActor.rigidbody2D;
         }

@@ -19,7 +19,7 @@ public class BaseTrap : MonoBehaviour
     /// </summary>
     protected virtual void OnDestroy()
     {
-        // Kills every playing DOTween tween, not just this trap's. It walks backwards over the
+        // Kills this trap's playing DOTween tweens, not the others'. It walks backwards over the
         // list.
         var tweens = DOTween.PlayingTweens();
         if (tweens == null)
@@ -28,7 +28,8 @@ public class BaseTrap : MonoBehaviour
         }
         for (int i = tweens.Count - 1; i >= 0; --i)
         {
-            tweens[i].Kill();
+            if (tweens[i].target == (object)transform)
+                tweens[i].Kill();
         }
     }
 

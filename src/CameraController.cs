@@ -32,9 +32,9 @@ public class CameraController : MonoBehaviour
     private float mDevelopRate;
     private float mScreenRate;
     /*屏幕高度处理*/
-    private float cameraRectHeightRate = 640 / (1136 / (float)Screen.width * Screen.height);
+    private float cameraRectHeightRate;
     /*屏幕宽度处理*/
-    private float cameraRectWidthRate = 1136 / (640 / (float)Screen.height * Screen.width);
+    private float cameraRectWidthRate;
     #endregion 摄像机状态处理
 
     bool wait = true;
@@ -46,6 +46,8 @@ public class CameraController : MonoBehaviour
         cam.clearFlags = CameraClearFlags.SolidColor;
         mDevelopRate = developHeight / developWidth;
         mScreenRate = (float)Screen.height / Screen.width;
+        cameraRectHeightRate = 640 / (1136 / (float)Screen.width * Screen.height);
+        cameraRectWidthRate = 1136 / (640 / (float)Screen.height * Screen.width);
         // The camera is placed at x=0 before the edges are measured, so world edge x equals local
         // collider offset x.
         transform.position = new Vector3(0, 0, -10);

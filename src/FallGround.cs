@@ -57,9 +57,9 @@ public class FallGround : MonoBehaviour
             .AppendInterval(fallTime)
             .OnComplete(() =>
             {
-                fallGroundDic[index].velocity = new Vector2(fallGroundDic[index].velocity.x, -9.81f);
                 if (fallGroundDic.ContainsKey(index))
                 {
+                    fallGroundDic[index].velocity = new Vector2(fallGroundDic[index].velocity.x, -9.81f);
                     fallGroundDic.Remove(index);
                 }
             })

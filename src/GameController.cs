@@ -168,5 +168,6 @@ public class GameController : MonoBehaviour
         GameControllerComponentSystem.Clear(GameControllerComponent.Instance);
         DestroyAllActor();
         mapTempList = new List<int>(mapEverList);
+        lastScene = 0;
     }
 }

@@ -53,13 +53,13 @@ public class MoveVl : BaseTrap
                 {
                     // Velocity on the other axis is held at zero.
                     rigidbody2D.velocity = new Vector2(vlSpeed * direction, 0);
-                    if (targetPosion.x >= transform.position.x)
+                    if ((targetPosion.x - transform.position.x) * direction <= 0)
                         moveLock = true;
                 }
                 if (moveLock)
                 {
                     rigidbody2D.velocity = new Vector2(-direction * vlSpeed, 0);
-                    if (transform.position.x >= firstPositon.x)
+                    if ((transform.position.x - firstPositon.x) * direction <= 0)
                         moveLock = false;
                 }
                 break;
@@ -67,13 +67,13 @@ public class MoveVl : BaseTrap
                 if (!moveLock)
                 {
                     rigidbody2D.velocity = new Vector2(0, vlSpeed * direction);
-                    if (targetPosion.y >= transform.position.y)
+                    if ((targetPosion.y - transform.position.y) * direction <= 0)
                         moveLock = true;
                 }
                 if (moveLock)
                 {
                     rigidbody2D.velocity = new Vector2(0, -direction * vlSpeed);
-                    if (transform.position.y >= firstPositon.y)
+                    if ((transform.position.y - firstPositon.y) * direction <= 0)
                         moveLock = false;
                 }
                 break;

@@ -123,8 +123,7 @@ public class NumberBoxVl : MonoBehaviour
     }
 
     /// <summary>
-    /// In this mode a partial load lifts the box back up to its start height. With nobody on it,
-    /// the box only sinks when it sits above that height.
+    /// In this mode a partial load, or nobody on it, lifts the box back up to its start height.
     /// </summary>
     private void MoveBottom()
     {
@@ -141,10 +140,10 @@ public class NumberBoxVl : MonoBehaviour
         if (actorCount == 0)
         {
             rb.bodyType = RigidbodyType2D.Static;
-            if (initialY < transform.position.y)
+            if (initialY > transform.position.y)
             {
                 rb.bodyType = RigidbodyType2D.Kinematic;
-                rb.velocity = new Vector2(rb.velocity.x, -vlSpeed);
+                rb.velocity = new Vector2(rb.velocity.x, vlSpeed);
             }
         }
         else if (actorCount > 0 && actorCount < playerNumber)

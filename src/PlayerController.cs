@@ -257,7 +257,7 @@ public class PlayerController : MonoBehaviour
             case MapType.CountDown:
                 if (lastMapType == MapType.Connect)
                 {
-                    GameController.Instance.ConnectAllActors();
+                    GameController.Instance.DisConnectAllActors();
                 }
                 break;
         }

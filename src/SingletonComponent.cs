@@ -25,6 +25,9 @@ public abstract class SingletonComponent<T> : MonoBehaviour where T : SingletonC
 
     protected virtual void OnDestroy()
     {
-        instance = null;
+        if (instance == this)
+        {
+            instance = null;
+        }
     }
 }

@@ -70,9 +70,21 @@ public class UIEnd : BaseUI
 	private async ETVoid LookPlayer()
 	{
 		// Locks before awaiting so repeated clicks are ignored; isMatch is set only after the
-		// server replies.
+		// server replies, a failed request releases the lock, and a reply after a cancel is ignored.
 		mAlock = true;
-		await SessionComponent.Instance.Session.Call(new C2G_StartMatch());
+		try
+		{
+			await SessionComponent.Instance.Session.Call(new C2G_StartMatch());
+		}
+		catch (Exception)
+		{
+			mAlock = false;
+			throw;
+		}
+		if (!mAlock)
+		{
+			return;
+		}
 		isMatch = true;
 		this.InvokeRepeating("UpdateMatch", 0, 1f);
 	}
@@ -83,8 +95,8 @@ public class UIEnd : BaseUI
 	private void OnBackGamoLogin()
 	{
 		AdMgrHelper.ShowAD(ClientStaticConfig.Instance.EnableBackToGamelogin, null, null, null, null, null, null);
-		// Cancels only a match that was fully started.
-		if (mAlock && isMatch)
+		// Cancels a match that was started or is still being requested.
+		if (mAlock)
 		{
 			CancelMatch();
 		}

@@ -83,9 +83,18 @@ public class UIHomePage : BaseActivity
 
 	private async ETVoid LookPlayer()
 	{
-		// Locks before awaiting; isMatch is set only after the server replies.
+		// Locks before awaiting; isMatch is set only after the server replies, and a failed
+		// request releases the lock.
 		mAlock = true;
-		await SessionComponent.Instance.Session.Call(new C2G_StartMatch());
+		try
+		{
+			await SessionComponent.Instance.Session.Call(new C2G_StartMatch());
+		}
+		catch (Exception)
+		{
+			mAlock = false;
+			throw;
+		}
 		isMatch = true;
 		this.InvokeRepeating("UpdateMatch", 0, 1f);
 	}

@@ -41,7 +41,7 @@ public class UIManager : MonoBehaviour, MsgRegister
             displayUI.Add(ui);
 
             // Only one hide callback is kept; passing null leaves the previous one, and it runs on
-            // every later HideUI.
+            // the next HideUI.
             if(_hideAction!= null)
                 hideAction = _hideAction;
 
@@ -68,7 +68,11 @@ public class UIManager : MonoBehaviour, MsgRegister
             ui.gameObject.SetActive(false);
             
             if(hideAction != null)
-                hideAction();
+            {
+                System.Action action = hideAction;
+                hideAction = null;
+                action();
+            }
 
             if (displayUI.Contains(ui))
                 displayUI.Remove(ui);

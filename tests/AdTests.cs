@@ -70,7 +70,7 @@ namespace Tests
                 Assert.False(AdMgrHelper.ShowAD(3, () => rewarded = true, closeCall: () => closed = true));
                 LastAdAgo();
                 Assert.True(AdMgrHelper.ShowAD(3, () => rewarded = true, closeCall: () => closed = true));
-                Assert.Contains("CSJAdBridge.loadAd(demo-pos-1, 2, UUID)", run.Do("send CSJRewardADMgr TTADVideoComplete"));
+                Assert.Contains($"CSJAdBridge.loadAd(demo-pos-1, 2, {UnityEngine.SystemInfo.deviceUniqueIdentifier})", run.Do("send CSJRewardADMgr TTADVideoComplete"));
                 Assert.True(rewarded);
                 run.Do("send CSJRewardADMgr TTADVideoClose");
                 Assert.True(closed);
@@ -160,7 +160,12 @@ namespace Tests
             {
                 Assert.True(AtGameLogin(run));
                 Assert.Contains("GDTADBridge.loadInter(demo-pos-7)", run.Do("send GDTInterADMgr OnADComplete"));
-                Assert.Contains("CSJAdBridge.loadAd(demo-pos-1, 2, UUID)", run.Do("send CSJRewardADMgr TTADLoadFail 40001"));
+                Assert.Contains($"CSJAdBridge.loadAd(demo-pos-1, 2, {UnityEngine.SystemInfo.deviceUniqueIdentifier})", run.Do("send CSJRewardADMgr TTADLoadFail 40001"));
+                Assert.Contains("OnADLoadOk:ADUnionInter", run.Do("send ADUnionInterstitialADMgr AdInterstitialLoaded p"));
+                // a second ADMgr gives way to the first, which still answers the SDK
+                ADMgr first = ADMgr.Instance;
+                new UnityEngine.GameObject("ADMgr").AddComponent<ADMgr>();
+                Assert.Same(first, ADMgr.Instance);
                 Assert.Contains("MetaAdBridge.adLoadVideoAd(demo-pos-12)", run.Do("send MetaAdVideoADMgr MetaAdVideoAdFailed 40001"));
 
                 run.Do("send CSJRewardADMgr TTADVideoClose");

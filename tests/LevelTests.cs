@@ -186,10 +186,13 @@ namespace Tests
                 peer.Send(new C2C_Actor_Brocast { Type = ActionType.Reborn });
                 run.Run(1);
                 Assert.Equal("2/4", Find("Level").GetComponent<Text>().text);
+                // shown again, the panel stays its full five seconds
+                UIManager.Instance.HideUI("UILevelSwitch");
+                UIManager.Instance.ShowUI("UILevelSwitch");
                 Assert.Equal(BornPoint.s_Instance.GetPosion(PlayerController.Instance.actor.id).x, Me.position.x, 1);
                 Assert.Equal(Host.Scenes.PlayerLayer, Me.gameObject.layer);
                 Assert.Equal(Host.Scenes.OthersLayer, PeerActor.gameObject.layer);
-                run.Run(3);
+                run.Run(4.5f);
                 Assert.NotNull(Find("UILevelSwitch"));
                 Assert.True(run.RunUntil(() => Find("UILevelSwitch") == null, 2));
             }
@@ -280,6 +283,41 @@ namespace Tests
         }
 
         [Fact]
+        public void APlatformWhoseTargetIsAboveOrRightTravelsThereAndBack()
+        {
+            GameRun.ResetStatics();
+            Transform up = null, right = null;
+            Engine.Build(() =>
+            {
+                up = Platform(0, 2);
+                right = Platform(2, 0);
+            });
+            foreach (Func<float> at in new Func<float>[] { () => up.position.y, () => right.position.x })
+            {
+                Assert.True(Until(() => at() > 1.9f));
+                Assert.True(Until(() => at() < 0.1f));
+            }
+            GameRun.ResetStatics();
+        }
+
+        private static Transform Platform(float x, float y)
+        {
+            GameObject go = Host.Scenes.Make("MoveVl");
+            go.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+            Host.Scenes.Set(go.AddComponent<MoveVl>(), "targetTrans", Host.Scenes.Make("Target", go.transform, x, y).transform);
+            return go.transform;
+        }
+
+        private static bool Until(Func<bool> done)
+        {
+            for (int i = 0; i < 120 && !done(); i++)
+            {
+                Engine.Step(1 / 60f);
+            }
+            return done();
+        }
+
+        [Fact]
         public void AnotherPlayersBroadcastsReachTheSamePropsByIndex()
         {
             using (GameRun run = new GameRun(players: 2))
@@ -311,9 +349,18 @@ namespace Tests
                 Assert.True(run.RunUntil(() => Y("BoxVl") > -1.1f, 3));
                 peer.Send(new C2C_Actor_Brocast { Type = 4, IParams = { 0, 0 } });
                 Assert.True(run.RunUntil(() => Y("BoxVl") <= -3, 3));
+                // in bottom mode it sinks under its load and rises back once left
+                Find("BoxVl").GetComponent<NumberBoxVl>().isBottom = true;
+                peer.Send(new C2C_Actor_Brocast { Type = 4, IParams = { 1, 0 } });
+                Assert.True(run.RunUntil(() => Y("BoxVl") < -3, 2));
+                peer.Send(new C2C_Actor_Brocast { Type = 4, IParams = { 0, 0 } });
+                Assert.True(run.RunUntil(() => Y("BoxVl") >= -3, 2));
 
                 Transform wall = Find("Wall").transform;
                 peer.Send(new C2C_Actor_Brocast { Type = 7, IParams = { 1, 0 } });
+                // a trap destroyed mid-tween leaves the wall's tween playing
+                Assert.True(run.RunUntil(() => wall.localScale.x > 1, 2));
+                UnityEngine.Object.Destroy(Find("MoveVl"));
                 Assert.True(run.RunUntil(() => wall.localScale.x == 3 && Find("btn_On") == null, 2));
                 peer.Send(new C2C_Actor_Brocast { Type = 7, IParams = { 0, 0 } });
                 Assert.True(run.RunUntil(() => wall.localScale.x == 1 && Find("btn_On") != null, 2));

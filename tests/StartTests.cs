@@ -1,3 +1,4 @@
+using System.IO;
 using System.Reflection;
 using System.Linq;
 using ETModel;
@@ -45,6 +46,18 @@ namespace Tests
                 Assert.True(run.RunUntil(() => typeof(DataPersist).GetField("playerData", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null) != null, 1));
                 HeartBeatComponent.Ping = -1;
                 Assert.True(run.RunUntil(() => HeartBeatComponent.Ping >= 0, 12));
+            }
+        }
+
+        [Fact]
+        public void AConfigThatCannotBeDownloadedIsLoggedAsAnError()
+        {
+            using (GameRun run = new GameRun(start: false))
+            {
+                File.Delete(Directory.GetFiles(Path.Combine(run.DataPath, "res"), "ClientStaticConfig_*.json", SearchOption.AllDirectories).Single());
+                Host.Program.Start();
+                Assert.Contains("[Error] System.Exception: request error", run.Do("wait 2"));
+                Assert.Null(ClientStaticConfig.Instance);
             }
         }
 
@@ -125,6 +138,9 @@ namespace Tests
                 Assert.True(run.RunUntil(() => Vector3.Distance(other.transform.position, new Vector3(3, -2, 0)) < 0.05f, 3));
                 Assert.Equal(ActorAniamtionState.Run, other.CurState);
                 Assert.True(other.transform.localScale.x < 0);
+                // an entry for a gamer this client does not know is skipped, not the rest
+                Game.Scene.GetComponent<GamerComponent>().SyncGamers(new MP2C_Actor_SyncPR_Ntt { GamerDatas = { new GamerData { UserID = -1 }, new GamerData { UserID = peer.UserId, X = 3, Y = -2, RY = 1 } } });
+                Assert.True(other.transform.localScale.x > 0);
             }
         }
     }

@@ -83,10 +83,14 @@ namespace Tests
                 Assert.False(tip.activeSelf);
                 Assert.Equal(y + 50, rect.anchoredPosition.y, 2);
 
-                UIManager.Instance.ShowUI(UIType.UIDisconnect, false);
+                int hidden = 0;
+                UIManager.Instance.ShowUI(UIType.UIDisconnect, false, null, () => hidden++);
                 Assert.NotNull(GameRun.Find("UIDisconnect"));
                 MsgFacade.SendMsg(MsgType.HideAllUI);
                 Assert.Null(GameRun.Find("UIDisconnect"));
+                UIManager.Instance.HideUI(UIType.UIDisconnect);
+                UIManager.Instance.HideUI(UIType.UIDisconnect);
+                Assert.Equal(1, hidden);
                 Assert.NotNull(GameRun.Find("UIHomePage"));
 
                 GameObject panels = new GameObject("Panels");

@@ -138,6 +138,11 @@ namespace Adunion
             {
                 Debug.Log($"from android/ios, ADUnion FullADLoadOk:{msg}");
             }
+
+            if (ADMgr.Instance != null)
+            {
+                ADMgr.Instance.TriggerADLoadOk(SDKType, "ADVIDEO_LOAD_SUCCESS");
+            }
         }
 
         public void AdInterstitialShow(string msg)

@@ -6,7 +6,7 @@ namespace ETModel
     {
         /// <summary>
         /// Raw JSON goes to the ad SDK first and is then parsed into ClientStaticConfig.Instance.
-        /// Any exception is swallowed, so if InitSDK or parsing throws, Instance stays unchanged.
+        /// Any exception is logged as an error, and Instance then stays unchanged.
         /// </summary>
         public static async ETTask DownloadConfig(this ClientStaicConfigComponent self)
         {
@@ -22,8 +22,9 @@ namespace ETModel
                     ClientStaticConfig.Instance = JsonHelper.FromJson<ClientStaticConfig>(config);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Log.Error(e);
             }
         }
     }

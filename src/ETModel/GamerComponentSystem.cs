@@ -109,7 +109,7 @@ namespace ETModel
             {
                 if (self.Get(gamerDatas[i].UserID) == null)
                 {
-                    return;
+                    continue;
                 }
                 Gamer gamer = self.Get(gamerDatas[i].UserID);
                 if (gamer == null)

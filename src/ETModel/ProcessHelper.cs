@@ -47,10 +47,13 @@ namespace ETModel
 				
 				if (waitExit)
 				{
+					// Both pipes are drained while waiting, so a child with much output cannot block.
+					var output = process.StandardOutput.ReadToEndAsync();
+					string error = process.StandardError.ReadToEnd();
 					process.WaitForExit();
 					if (process.ExitCode != 0)
 					{
-						throw new Exception($"{process.StandardOutput.ReadToEnd()} {process.StandardError.ReadToEnd()}");	
+						throw new Exception($"{output.Result} {error}");	
 					}
 				}
 

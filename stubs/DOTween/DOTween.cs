@@ -13,7 +13,7 @@ namespace DG.Tweening
 
     public abstract class Tween
     {
-        internal object target;
+        public object target;
         internal TweenCallback onComplete;
         internal float duration, position;
         internal readonly int createdFrame = Time.frameCount;

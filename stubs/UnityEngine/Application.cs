@@ -1,4 +1,5 @@
-// Stand-in for Unity's Application, PlayerPrefs, Resources, Debug and Screen.
+// Stand-in for Unity's Application, PlayerPrefs, Resources, Debug, Screen and SystemInfo.
+// SystemInfo.deviceUniqueIdentifier is a hash of the data folder, one id per player there.
 // Application.persistentDataPath comes from the UNITY_DATA_PATH environment variable (default: a
 // folder under the temp dir) and can be set by tests; PlayerPrefs live in a JSON file there.
 // Application.Quit sets Application.quitRequested and raises Application.quitting, which the host's
@@ -232,5 +233,10 @@ namespace UnityEngine
             width = 1136;
             height = 640;
         }
+    }
+
+    public static class SystemInfo
+    {
+        public static string deviceUniqueIdentifier => Convert.ToHexString(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(Application.persistentDataPath))).ToLowerInvariant();
     }
 }
