@@ -4,8 +4,8 @@ using Google.Protobuf.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Pressure button for a wall. Contact does not change the wall here; it is broadcast as a type 7
-/// message, and the wall changes only when WallScale is called.
+/// Pressure button for a wall. Contact does not change the wall here; it is broadcast as a
+/// ControlWall message, and the wall changes only when WallScale is called.
 /// </summary>
 public class BtnWall : MonoBehaviour
 {
@@ -50,7 +50,7 @@ public class BtnWall : MonoBehaviour
                     // index in BaseWall's list, which names the same button on every client.
                     C2C_Actor_Brocast message = new C2C_Actor_Brocast()
                     {
-                        Type = 7,
+                        Type = (int)GameBrocast.ControlWall,
                         IParams =
                         {
                             {1},
@@ -66,7 +66,7 @@ public class BtnWall : MonoBehaviour
             {
                 C2C_Actor_Brocast message = new C2C_Actor_Brocast()
                 {
-                    Type = 7,
+                    Type = (int)GameBrocast.ControlWall,
                     IParams =
                         {
                             {1},
@@ -90,7 +90,7 @@ public class BtnWall : MonoBehaviour
                 {
             C2C_Actor_Brocast message = new C2C_Actor_Brocast()
             {
-                Type = 7,
+                Type = (int)GameBrocast.ControlWall,
                 IParams =
                 {
                     {0},
@@ -106,7 +106,7 @@ public class BtnWall : MonoBehaviour
             {
             C2C_Actor_Brocast message = new C2C_Actor_Brocast()
             {
-                Type = 7,
+                Type = (int)GameBrocast.ControlWall,
                 IParams =
                 {
                     {0},

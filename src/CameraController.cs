@@ -46,8 +46,8 @@ public class CameraController : MonoBehaviour
         cam.clearFlags = CameraClearFlags.SolidColor;
         mDevelopRate = developHeight / developWidth;
         mScreenRate = (float)Screen.height / Screen.width;
-        cameraRectHeightRate = 640 / (1136 / (float)Screen.width * Screen.height);
-        cameraRectWidthRate = 1136 / (640 / (float)Screen.height * Screen.width);
+        cameraRectHeightRate = developHeight / (developWidth / Screen.width * Screen.height);
+        cameraRectWidthRate = developWidth / (developHeight / Screen.height * Screen.width);
         // The camera is placed at x=0 before the edges are measured, so world edge x equals local
         // collider offset x.
         transform.position = new Vector3(0, 0, -10);

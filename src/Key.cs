@@ -57,10 +57,10 @@ public class Key : MonoBehaviour
             {
                 if(actor.hasController)
                 {
-                    // Type 2 carries no parameters and is sent only by the controlling client.
+                    // GetKey carries no parameters and is sent only by the controlling client.
                     C2C_Actor_Brocast message = new C2C_Actor_Brocast()
                     {
-                        Type = 2,
+                        Type = (int)GameBrocast.GetKey,
                     };
                     SessionComponent.Instance.Session.Send(message);
                 }

@@ -186,7 +186,7 @@ public class NumberBoxVl : MonoBehaviour
                     {
                         C2C_Actor_Brocast message = new C2C_Actor_Brocast()
                         {
-                            Type = 4,
+                            Type = (int)GameBrocast.BoxVertical,
                             IParams =
                             {
                                 {0},
@@ -200,7 +200,7 @@ public class NumberBoxVl : MonoBehaviour
                     {
                         C2C_Actor_Brocast message = new C2C_Actor_Brocast()
                         {
-                            Type = 4,
+                            Type = (int)GameBrocast.BoxVertical,
                             IParams =
                             {
                                 {1},
@@ -231,7 +231,7 @@ public class NumberBoxVl : MonoBehaviour
                     {
                         C2C_Actor_Brocast message = new C2C_Actor_Brocast()
                         {
-                            Type = 4,
+                            Type = (int)GameBrocast.BoxVertical,
                             IParams =
                             {
                                 {0},

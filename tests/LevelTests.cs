@@ -333,7 +333,7 @@ namespace Tests
                 Assert.Null(Find("Key(Clone)"));
                 peer.Send(new C2C_Actor_Brocast { Type = ActionType.Collection, IParams = { 1 } });
                 Assert.True(run.RunUntil(() => Find("Key(Clone)") != null, 1));
-                peer.Send(new C2C_Actor_Brocast { Type = 2 });
+                peer.Send(new C2C_Actor_Brocast { Type = (int)GameBrocast.GetKey });
                 Assert.True(run.RunUntil(() => Key.s_Instace.isBringKey && Key.s_Instace.actor == PeerActor, 1));
 
                 float box = X("BoxHl");
@@ -345,24 +345,24 @@ namespace Tests
                 run.Run(0.5f);
                 Assert.Equal(box, X("BoxHl"));
 
-                peer.Send(new C2C_Actor_Brocast { Type = 4, IParams = { 1, 0 } });
+                peer.Send(new C2C_Actor_Brocast { Type = (int)GameBrocast.BoxVertical, IParams = { 1, 0 } });
                 Assert.True(run.RunUntil(() => Y("BoxVl") > -1.1f, 3));
-                peer.Send(new C2C_Actor_Brocast { Type = 4, IParams = { 0, 0 } });
+                peer.Send(new C2C_Actor_Brocast { Type = (int)GameBrocast.BoxVertical, IParams = { 0, 0 } });
                 Assert.True(run.RunUntil(() => Y("BoxVl") <= -3, 3));
                 // in bottom mode it sinks under its load and rises back once left
                 Find("BoxVl").GetComponent<NumberBoxVl>().isBottom = true;
-                peer.Send(new C2C_Actor_Brocast { Type = 4, IParams = { 1, 0 } });
+                peer.Send(new C2C_Actor_Brocast { Type = (int)GameBrocast.BoxVertical, IParams = { 1, 0 } });
                 Assert.True(run.RunUntil(() => Y("BoxVl") < -3, 2));
-                peer.Send(new C2C_Actor_Brocast { Type = 4, IParams = { 0, 0 } });
+                peer.Send(new C2C_Actor_Brocast { Type = (int)GameBrocast.BoxVertical, IParams = { 0, 0 } });
                 Assert.True(run.RunUntil(() => Y("BoxVl") >= -3, 2));
 
                 Transform wall = Find("Wall").transform;
-                peer.Send(new C2C_Actor_Brocast { Type = 7, IParams = { 1, 0 } });
+                peer.Send(new C2C_Actor_Brocast { Type = (int)GameBrocast.ControlWall, IParams = { 1, 0 } });
                 // a trap destroyed mid-tween leaves the wall's tween playing
                 Assert.True(run.RunUntil(() => wall.localScale.x > 1, 2));
                 UnityEngine.Object.Destroy(Find("MoveVl"));
                 Assert.True(run.RunUntil(() => wall.localScale.x == 3 && Find("btn_On") == null, 2));
-                peer.Send(new C2C_Actor_Brocast { Type = 7, IParams = { 0, 0 } });
+                peer.Send(new C2C_Actor_Brocast { Type = (int)GameBrocast.ControlWall, IParams = { 0, 0 } });
                 Assert.True(run.RunUntil(() => wall.localScale.x == 1 && Find("btn_On") != null, 2));
 
                 peer.Send(new C2C_Actor_Brocast { Type = ActionType.FallGround, IParams = { 0 } });
