@@ -178,8 +178,7 @@ public class ADMgr : SingletonComponent<ADMgr>
             Type type = Type.GetType(key.ToString());
             if (type != null)
             {
-                IADManager adMgr = null;
-                adMgr = CreateADMgrGameobjectByType(type);
+                IADManager adMgr = CreateADMgrGameobjectByType(type);
 
                 if (adMgr != null)
                 {
@@ -224,8 +223,7 @@ public class ADMgr : SingletonComponent<ADMgr>
             var gameObject = new UnityEngine.GameObject(type.Name);
             try
             {
-                var adManager = gameObject.AddComponent(type) as IADManager;
-                return adManager;
+                return gameObject.AddComponent(type) as IADManager;
             }
             catch (Exception)
             {

@@ -64,7 +64,7 @@ public class Actor : MonoBehaviour
         rigidbody2D = GetComponent<Rigidbody2D>();
         animator = GetComponent<Animator>();
         // Initial facing comes from the sign of the prefab's x scale.
-        faceRight = transform.localScale.x > 0 ? true : false;
+        faceRight = transform.localScale.x > 0;
 
     }
 

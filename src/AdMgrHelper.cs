@@ -57,20 +57,20 @@ public static class AdMgrHelper
         {
             // Each handler is removed before it is added, so a repeated subscription cannot make
             // it fire twice. Removing a handler that is absent does nothing.
-            SingletonComponent<ADMgr>.Instance.OnADComplete -= OnAdComplete;
-            SingletonComponent<ADMgr>.Instance.OnADComplete += OnAdComplete;
-            SingletonComponent<ADMgr>.Instance.OnADClose -= OnAdClose;
-            SingletonComponent<ADMgr>.Instance.OnADClose += OnAdClose;
-            SingletonComponent<ADMgr>.Instance.OnADClicked -= OnAdClicked;
-            SingletonComponent<ADMgr>.Instance.OnADClicked += OnAdClicked;
-            SingletonComponent<ADMgr>.Instance.OnADShow -= OnAdShow;
-            SingletonComponent<ADMgr>.Instance.OnADShow += OnAdShow;
-            SingletonComponent<ADMgr>.Instance.OnADSkiped -= OnAdSkiped;
-            SingletonComponent<ADMgr>.Instance.OnADSkiped += OnAdSkiped;
-            SingletonComponent<ADMgr>.Instance.OnADLoadOk -= OnAdLoadOk;
-            SingletonComponent<ADMgr>.Instance.OnADLoadOk += OnAdLoadOk;
-            SingletonComponent<ADMgr>.Instance.OnADLoadFail -= OnAdLoadFail;
-            SingletonComponent<ADMgr>.Instance.OnADLoadFail += OnAdLoadFail;
+            ADMgr.Instance.OnADComplete -= OnAdComplete;
+            ADMgr.Instance.OnADComplete += OnAdComplete;
+            ADMgr.Instance.OnADClose -= OnAdClose;
+            ADMgr.Instance.OnADClose += OnAdClose;
+            ADMgr.Instance.OnADClicked -= OnAdClicked;
+            ADMgr.Instance.OnADClicked += OnAdClicked;
+            ADMgr.Instance.OnADShow -= OnAdShow;
+            ADMgr.Instance.OnADShow += OnAdShow;
+            ADMgr.Instance.OnADSkiped -= OnAdSkiped;
+            ADMgr.Instance.OnADSkiped += OnAdSkiped;
+            ADMgr.Instance.OnADLoadOk -= OnAdLoadOk;
+            ADMgr.Instance.OnADLoadOk += OnAdLoadOk;
+            ADMgr.Instance.OnADLoadFail -= OnAdLoadFail;
+            ADMgr.Instance.OnADLoadFail += OnAdLoadFail;
         }
     }
 
@@ -319,10 +319,10 @@ public static class AdMgrHelper
             {
                 // The null check covers a manager that is absent. HasCached lets only an ad that
                 // has already loaded be shown.
-                if (SingletonBehavior<CSJBannerADMgr>.Instance != null && SingletonBehavior<CSJBannerADMgr>.Instance.HasCached())
+                if (CSJBannerADMgr.Instance != null && CSJBannerADMgr.Instance.HasCached())
                 {
                     DottingReport(EADSDKType.CSJBanner, "Request");
-                    SingletonBehavior<CSJBannerADMgr>.Instance.ADShow();
+                    CSJBannerADMgr.Instance.ADShow();
                     return true;
                 }
                 if (ADMgr.Instance != null)
@@ -334,10 +334,10 @@ public static class AdMgrHelper
             }
             else if (name == "GDT")
             {
-                if (SingletonBehavior<GDTBannerADMgr>.Instance != null && SingletonBehavior<GDTBannerADMgr>.Instance.HasCached())
+                if (GDTBannerADMgr.Instance != null && GDTBannerADMgr.Instance.HasCached())
                 {
                     DottingReport(EADSDKType.GDTBanner, "Request");
-                    SingletonBehavior<GDTBannerADMgr>.Instance.ADShow();
+                    GDTBannerADMgr.Instance.ADShow();
                     return true;
                 }
                 if (ADMgr.Instance != null)
@@ -348,10 +348,10 @@ public static class AdMgrHelper
             }
             else if (name == "M4399")
             {
-                if (SingletonBehavior<ADUnionBannerADMgr>.Instance != null && SingletonBehavior<ADUnionBannerADMgr>.Instance.HasCached())
+                if (ADUnionBannerADMgr.Instance != null && ADUnionBannerADMgr.Instance.HasCached())
                 {
                     DottingReport(EADSDKType.ADUnionBanner, "Request");
-                    SingletonBehavior<ADUnionBannerADMgr>.Instance.ADShow();
+                    ADUnionBannerADMgr.Instance.ADShow();
                     return true;
                 }
                 if (ADMgr.Instance != null)
@@ -381,10 +381,10 @@ public static class AdMgrHelper
 
             if (name == "CSJ")
             {
-                if(SingletonBehavior<CSJRewardADMgr>.Instance != null && SingletonBehavior<CSJRewardADMgr>.Instance .HasCached())
+                if(CSJRewardADMgr.Instance != null && CSJRewardADMgr.Instance.HasCached())
                 {
                     DottingReport(EADSDKType.CSJReward, "Request");
-                    SingletonBehavior<CSJRewardADMgr>.Instance.ADShow();
+                    CSJRewardADMgr.Instance.ADShow();
                     return true;
                 }
                 if (ADMgr.Instance != null)
@@ -395,10 +395,10 @@ public static class AdMgrHelper
             }
             else if (name == "GDT")
             {
-                if(SingletonBehavior<GDTRewardADMgr>.Instance != null && SingletonBehavior<GDTRewardADMgr>.Instance.HasCached())
+                if(GDTRewardADMgr.Instance != null && GDTRewardADMgr.Instance.HasCached())
                 {
                     DottingReport(EADSDKType.GDTReward, "Request");
-                    SingletonBehavior<GDTRewardADMgr>.Instance.ADShow();
+                    GDTRewardADMgr.Instance.ADShow();
                     return true;
                 }
                 if (ADMgr.Instance != null)
@@ -409,10 +409,10 @@ public static class AdMgrHelper
             }
             else if(name == "M4399")
             {
-                if(SingletonBehavior<ADUnionVideoADMgr>.Instance != null && SingletonBehavior<ADUnionVideoADMgr>.Instance.HasCached())
+                if(ADUnionVideoADMgr.Instance != null && ADUnionVideoADMgr.Instance.HasCached())
                 {
                     DottingReport(EADSDKType.ADUnionVideo, "Request");
-                    SingletonBehavior<ADUnionVideoADMgr>.Instance.ADShow();
+                    ADUnionVideoADMgr.Instance.ADShow();
                     return true;
                 }
                 if (ADMgr.Instance != null)
@@ -423,10 +423,10 @@ public static class AdMgrHelper
             }
             else if(name == "M233")
             {
-                if(SingletonBehavior<MetaAdVideoADMgr>.Instance != null && SingletonBehavior<MetaAdVideoADMgr>.Instance.HasCached())
+                if(MetaAdVideoADMgr.Instance != null && MetaAdVideoADMgr.Instance.HasCached())
                 {
                     DottingReport(EADSDKType.MetaAdVideo, "Request");
-                    SingletonBehavior<MetaAdVideoADMgr>.Instance.ADShow();
+                    MetaAdVideoADMgr.Instance.ADShow();
                     return true;
                 }
                 if (ADMgr.Instance != null)
@@ -439,10 +439,10 @@ public static class AdMgrHelper
             {
                 // KS has no cache check and never requests a load. It reports true whenever its
                 // manager exists.
-                if (SingletonBehavior<KSADRewardADMgr>.Instance != null)
+                if (KSADRewardADMgr.Instance != null)
                 {
                     DottingReport(EADSDKType.KSVideo, "Request");
-                    SingletonBehavior<KSADRewardADMgr>.Instance.ADShow();
+                    KSADRewardADMgr.Instance.ADShow();
                     return true;
                 }
                 return false;
@@ -470,10 +470,10 @@ public static class AdMgrHelper
             var name = staticConfig.OrderADFullScreen[i];
             if(name == "CSJ")
             {
-                if (SingletonBehavior<CSJFullscreenADMgr>.Instance  != null && SingletonBehavior<CSJFullscreenADMgr>.Instance .HasCached())
+                if (CSJFullscreenADMgr.Instance != null && CSJFullscreenADMgr.Instance.HasCached())
                 {
                     DottingReport(EADSDKType.CSJFullscreen, "Request");
-                    SingletonBehavior<CSJFullscreenADMgr>.Instance.ADShow();
+                    CSJFullscreenADMgr.Instance.ADShow();
                     return true;
                 }
                 if (ADMgr.Instance != null)
@@ -484,10 +484,10 @@ public static class AdMgrHelper
             }
             else if (name == "GDT")
             {
-                if (SingletonBehavior<GDTInterADMgr>.Instance != null && SingletonBehavior<GDTInterADMgr>.Instance.HasCached())
+                if (GDTInterADMgr.Instance != null && GDTInterADMgr.Instance.HasCached())
                 {
                     DottingReport(EADSDKType.GDTInter, "Request");
-                    SingletonBehavior<GDTInterADMgr>.Instance.ADShow();
+                    GDTInterADMgr.Instance.ADShow();
                     return true;
                 }
                 if (ADMgr.Instance != null)
@@ -498,10 +498,10 @@ public static class AdMgrHelper
             }
             else if (name == "M4399")
             {
-                if (SingletonBehavior<ADUnionInterstitialADMgr>.Instance != null && SingletonBehavior<ADUnionInterstitialADMgr>.Instance.HasCached())
+                if (ADUnionInterstitialADMgr.Instance != null && ADUnionInterstitialADMgr.Instance.HasCached())
                 {
                     DottingReport(EADSDKType.ADUnionInter, "Request");
-                    SingletonBehavior<ADUnionInterstitialADMgr>.Instance.ADShow();
+                    ADUnionInterstitialADMgr.Instance.ADShow();
                     return true;
                 }
                 if (ADMgr.Instance != null)
@@ -512,10 +512,10 @@ public static class AdMgrHelper
             }
             else if (name == "M233")
             {
-                if (SingletonBehavior<MetaAdFullscreenMgr>.Instance != null && SingletonBehavior<MetaAdFullscreenMgr>.Instance.HasCached())
+                if (MetaAdFullscreenMgr.Instance != null && MetaAdFullscreenMgr.Instance.HasCached())
                 {
                     DottingReport(EADSDKType.MetaAdFull, "Request");
-                    SingletonBehavior<MetaAdFullscreenMgr>.Instance.ADShow();
+                    MetaAdFullscreenMgr.Instance.ADShow();
                     return true;
                 }
                 if (ADMgr.Instance != null)
@@ -527,10 +527,10 @@ public static class AdMgrHelper
             else if (name == "KS")
             {
                 // Like the rewarded KS entry, this reports true whenever the manager exists.
-                if (SingletonBehavior<KSADFullScreenADMgr>.Instance != null)
+                if (KSADFullScreenADMgr.Instance != null)
                 {
                     DottingReport(EADSDKType.KSFullScreen, "Request");
-                    SingletonBehavior<KSADFullScreenADMgr>.Instance.ADShow();
+                    KSADFullScreenADMgr.Instance.ADShow();
                     return true;
                 }
                 return false;
@@ -556,10 +556,10 @@ public static class AdMgrHelper
             var name = staticConfig.OrderADInterstitial[i];
             if (name == "GDT")
             {
-                if (SingletonBehavior<GDTInterADMgr>.Instance != null && SingletonBehavior<GDTInterADMgr>.Instance.HasCached())
+                if (GDTInterADMgr.Instance != null && GDTInterADMgr.Instance.HasCached())
                 {
                     DottingReport(EADSDKType.GDTInter, "Request");
-                    SingletonBehavior<GDTInterADMgr>.Instance.ADShow();
+                    GDTInterADMgr.Instance.ADShow();
                     return true;
                 }
                 if (ADMgr.Instance != null)
@@ -570,10 +570,10 @@ public static class AdMgrHelper
             }
             else if (name == "CSJ")
             {
-                if (SingletonBehavior<CSJInterstitialADMgr>.Instance != null && SingletonBehavior<CSJInterstitialADMgr>.Instance.HasCached())
+                if (CSJInterstitialADMgr.Instance != null && CSJInterstitialADMgr.Instance.HasCached())
                 {
                     DottingReport(EADSDKType.CSJInterstitial, "Request");
-                    SingletonBehavior<CSJInterstitialADMgr>.Instance.ADShow();
+                    CSJInterstitialADMgr.Instance.ADShow();
                     return true;
                 }
                 if (ADMgr.Instance != null)
@@ -584,10 +584,10 @@ public static class AdMgrHelper
             }
             else if (name == "CSJNEW")
             {
-                if (SingletonBehavior<CSJNewInterstitialADMgr>.Instance != null && SingletonBehavior<CSJNewInterstitialADMgr>.Instance.HasCached())
+                if (CSJNewInterstitialADMgr.Instance != null && CSJNewInterstitialADMgr.Instance.HasCached())
                 {
                     DottingReport(EADSDKType.CSJNewInterstitial, "Request");
-                    SingletonBehavior<CSJNewInterstitialADMgr>.Instance.ADShow();
+                    CSJNewInterstitialADMgr.Instance.ADShow();
                     return true;
                 }
                 if (ADMgr.Instance != null)
@@ -598,20 +598,20 @@ public static class AdMgrHelper
             }
             else if (name == "KS")
             {
-                if (SingletonBehavior<KSADInterstitialADMgr>.Instance != null)
+                if (KSADInterstitialADMgr.Instance != null)
                 {
                     DottingReport(EADSDKType.KSInterstitial, "Request");
-                    SingletonBehavior<KSADInterstitialADMgr>.Instance.ADShow();
+                    KSADInterstitialADMgr.Instance.ADShow();
                     return true;
                 }
                 return false;
             }
             else if (name == "M233")
             {
-                if (SingletonBehavior<MetaAdInterstitialADMgr>.Instance != null && SingletonBehavior<MetaAdInterstitialADMgr>.Instance.HasCached())
+                if (MetaAdInterstitialADMgr.Instance != null && MetaAdInterstitialADMgr.Instance.HasCached())
                 {
                     DottingReport(EADSDKType.MetaAdInter, "Request");
-                    SingletonBehavior<MetaAdInterstitialADMgr>.Instance.ADShow();
+                    MetaAdInterstitialADMgr.Instance.ADShow();
                     return true;
                 }
                 if (ADMgr.Instance != null)

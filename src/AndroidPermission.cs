@@ -92,7 +92,7 @@ public class AndroidPermission : MonoBehaviour
             var result = jo.Call<int>("checkSelfPermission", permission);
             Debug.Log("==============> result :" + result);
             // -1 is PackageManager.PERMISSION_DENIED; any other result counts as granted.
-            return result == -1 ? false : true;
+            return result != -1;
         }
         catch (System.Exception e)
         {

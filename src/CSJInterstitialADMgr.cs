@@ -150,8 +150,8 @@ public class CSJInterstitialADMgr : CADManager<CSJInterstitialADMgr>
         if(m_IsDebug)
             Debug.Log("from android/ios, TTInteractionShowed");
 
-        if (SingletonComponent<ADMgr>.Instance != null)
-            SingletonComponent<ADMgr>.Instance.TriggerADShow(SDKType, "");
+        if (ADMgr.Instance != null)
+            ADMgr.Instance.TriggerADShow(SDKType, "");
     }
 
     public void TTInteractionClosed()
@@ -159,8 +159,8 @@ public class CSJInterstitialADMgr : CADManager<CSJInterstitialADMgr>
         if (m_IsDebug)
             Debug.Log("from android/ios, TTInteractionClosed");
 
-        if (SingletonComponent<ADMgr>.Instance != null)
-            SingletonComponent<ADMgr>.Instance.TriggerADClose(SDKType, "ADVIDEO_CLOSE");
+        if (ADMgr.Instance != null)
+            ADMgr.Instance.TriggerADClose(SDKType, "ADVIDEO_CLOSE");
     }
 
     public void TTInteractionRenderSuccess()
@@ -170,8 +170,8 @@ public class CSJInterstitialADMgr : CADManager<CSJInterstitialADMgr>
 
         // Render success is what this adapter reports as completion. It also sets m_IsCompleted,
         // which nothing in this class clears.
-        if (SingletonComponent<ADMgr>.Instance != null)
-            SingletonComponent<ADMgr>.Instance.TriggerADComplete(SDKType, "ADVideoComplete");
+        if (ADMgr.Instance != null)
+            ADMgr.Instance.TriggerADComplete(SDKType, "ADVideoComplete");
 
         m_IsCompleted = true;
     }
@@ -180,15 +180,15 @@ public class CSJInterstitialADMgr : CADManager<CSJInterstitialADMgr>
     {
         // The native code_message is dropped; ADMgr gets a fixed tag, and only when
         // m_WhenLoadFailIsReload is set.
-        if (SingletonComponent<ADMgr>.Instance != null && m_WhenLoadFailIsReload)//加载失败时，预载下一条
+        if (ADMgr.Instance != null && m_WhenLoadFailIsReload)//加载失败时，预载下一条
         {
-            SingletonComponent<ADMgr>.Instance.TriggerADLoadFail(SDKType, "TTInteractionLoadFail");
+            ADMgr.Instance.TriggerADLoadFail(SDKType, "TTInteractionLoadFail");
         }
     }
 
     public void TTInteractionLoadOk()
     {
-        SingletonComponent<ADMgr>.Instance.TriggerADLoadOk(SDKType, "ADVIDEO_LOAD_SUCCESS");
+        ADMgr.Instance.TriggerADLoadOk(SDKType, "ADVIDEO_LOAD_SUCCESS");
 
         if (m_IsDebug)
             Debug.Log("from android/ios, TTInteractionLoadOk");        

@@ -117,8 +117,8 @@ internal class CSJNewInterstitialADMgr : CADManager<CSJNewInterstitialADMgr>
         if (m_IsDebug)
             Debug.Log("from android/ios, TTNewInterADVideoShow");
 
-        if (SingletonComponent<ADMgr>.Instance != null)
-            SingletonComponent<ADMgr>.Instance.TriggerADShow(SDKType, "ADVIDEO_SHOW");
+        if (ADMgr.Instance != null)
+            ADMgr.Instance.TriggerADShow(SDKType, "ADVIDEO_SHOW");
     }
 
     public void TTNewInterADVideoClose()
@@ -127,14 +127,14 @@ internal class CSJNewInterstitialADMgr : CADManager<CSJNewInterstitialADMgr>
             Debug.Log("from android/ios, TTNewInterADVideoClose");
 
         // Close is reported to ADMgr before any reward is requested.
-        if (SingletonComponent<ADMgr>.Instance != null)
-            SingletonComponent<ADMgr>.Instance.TriggerADClose(SDKType, "ADVIDEO_CLOSE");
+        if (ADMgr.Instance != null)
+            ADMgr.Instance.TriggerADClose(SDKType, "ADVIDEO_CLOSE");
 
         // A reward is requested only if Complete or Skip arrived before this close. Clearing the
         // flag stops a repeated close from rewarding twice.
         if (m_IsCompleted)
         {
-            SingletonComponent<ADMgrListener>.Instance.RequestReward(SDKType);
+            ADMgrListener.Instance.RequestReward(SDKType);
             m_IsCompleted = false;
         }
     }
@@ -144,17 +144,17 @@ internal class CSJNewInterstitialADMgr : CADManager<CSJNewInterstitialADMgr>
         if (m_IsDebug)
             Debug.Log("from android/ios, TTNewInterADVideoComplete");
 
-        if (SingletonComponent<ADMgr>.Instance != null)
-            SingletonComponent<ADMgr>.Instance.TriggerADComplete(SDKType, "ADVideoComplete");
+        if (ADMgr.Instance != null)
+            ADMgr.Instance.TriggerADComplete(SDKType, "ADVideoComplete");
 
         m_IsCompleted = true;
     }
 
     public void TTNewInterADLoadFail(string code_message)
     {
-        if (SingletonComponent<ADMgr>.Instance != null && m_WhenLoadFailIsReload)//加载失败时，预载下一条
+        if (ADMgr.Instance != null && m_WhenLoadFailIsReload)//加载失败时，预载下一条
         {
-            SingletonComponent<ADMgr>.Instance.TriggerADLoadFail(SDKType, "ADVideoLoadFail");
+            ADMgr.Instance.TriggerADLoadFail(SDKType, "ADVideoLoadFail");
         }
     }
 

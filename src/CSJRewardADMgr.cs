@@ -116,8 +116,8 @@ internal class CSJRewardADMgr : CADManager<CSJRewardADMgr>
         if (m_IsDebug)
             Debug.Log("from android/ios, TTADVideoShow");
 
-        if (SingletonComponent<ADMgr>.Instance != null)
-            SingletonComponent<ADMgr>.Instance.TriggerADShow(SDKType, "ADVIDEO_SHOW");
+        if (ADMgr.Instance != null)
+            ADMgr.Instance.TriggerADShow(SDKType, "ADVIDEO_SHOW");
     }
 
     public void TTADVideoClose()
@@ -126,14 +126,14 @@ internal class CSJRewardADMgr : CADManager<CSJRewardADMgr>
             Debug.Log("from android/ios, TTADVideoClose");
 
 
-        if (SingletonComponent<ADMgr>.Instance != null)
-            SingletonComponent<ADMgr>.Instance.TriggerADClose(SDKType, "ADVIDEO_CLOSE");
+        if (ADMgr.Instance != null)
+            ADMgr.Instance.TriggerADClose(SDKType, "ADVIDEO_CLOSE");
 
         // A reward is given only after TTADVideoComplete has set the flag. Resetting the flag
         // means one completion yields one reward even if close fires again.
         if (m_IsCompleted)
         {
-            SingletonComponent<ADMgrListener>.Instance.RequestReward(SDKType);
+            ADMgrListener.Instance.RequestReward(SDKType);
             m_IsCompleted = false;
         }
     }
@@ -143,8 +143,8 @@ internal class CSJRewardADMgr : CADManager<CSJRewardADMgr>
         if (m_IsDebug)
             Debug.Log("from android/ios, TTADVideoComplete");
 
-        if (SingletonComponent<ADMgr>.Instance != null)
-            SingletonComponent<ADMgr>.Instance.TriggerADComplete(SDKType, "ADVideoComplete");
+        if (ADMgr.Instance != null)
+            ADMgr.Instance.TriggerADComplete(SDKType, "ADVideoComplete");
 
         // This must arrive before TTADVideoClose for the reward to be granted.
         m_IsCompleted = true;
@@ -152,9 +152,9 @@ internal class CSJRewardADMgr : CADManager<CSJRewardADMgr>
 
     public void TTADLoadFail(string code_message)
     {
-        if (SingletonComponent<ADMgr>.Instance != null && m_WhenLoadFailIsReload)//加载失败时，预载下一条
+        if (ADMgr.Instance != null && m_WhenLoadFailIsReload)//加载失败时，预载下一条
         {
-            SingletonComponent<ADMgr>.Instance.TriggerADLoadFail(SDKType, "ADVideoLoadFail");
+            ADMgr.Instance.TriggerADLoadFail(SDKType, "ADVideoLoadFail");
         }
     }
 
@@ -176,8 +176,8 @@ internal class CSJRewardADMgr : CADManager<CSJRewardADMgr>
     /// </summary>
     public void TTADSkiped()
     {
-        if (SingletonComponent<ADMgr>.Instance != null)
-            SingletonComponent<ADMgr>.Instance.TriggerADSkiped(SDKType, "ADVIDEO_SKIP");
+        if (ADMgr.Instance != null)
+            ADMgr.Instance.TriggerADSkiped(SDKType, "ADVIDEO_SKIP");
     }
     
 }

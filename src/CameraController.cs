@@ -67,7 +67,7 @@ public class CameraController : MonoBehaviour
         rightCollider.offset = new Vector2(rightx, 0);
 
         //相机不渲染聚光灯
-        GetComponent<Camera>().cullingMask = ~(1 << 13);
+        cam.cullingMask = ~(1 << 13);
         gameObject.layer = 12;
     }
 

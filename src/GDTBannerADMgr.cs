@@ -159,8 +159,8 @@ internal class GDTBannerADMgr : CADManager<GDTBannerADMgr>
         if (m_IsDebug)
             Debug.Log("from android/ios, OnADShow");
 
-        if (SingletonComponent<ADMgr>.Instance != null)
-            SingletonComponent<ADMgr>.Instance.TriggerADShow(SDKType, "");
+        if (ADMgr.Instance != null)
+            ADMgr.Instance.TriggerADShow(SDKType, "");
     }
 
     public void OnADClose()
@@ -168,16 +168,16 @@ internal class GDTBannerADMgr : CADManager<GDTBannerADMgr>
         if (m_IsDebug)
             Debug.Log("from android/ios, OnADClose");
 
-        if (SingletonComponent<ADMgr>.Instance != null)
-            SingletonComponent<ADMgr>.Instance.TriggerADClose(SDKType, "ADVIDEO_CLOSE");
+        if (ADMgr.Instance != null)
+            ADMgr.Instance.TriggerADClose(SDKType, "ADVIDEO_CLOSE");
     }
     public void OnADComplete()
     {
         if (m_IsDebug)
             Debug.Log("from android/ios, OnADComplete");
 
-        if (SingletonComponent<ADMgr>.Instance != null)
-            SingletonComponent<ADMgr>.Instance.TriggerADComplete(SDKType, "");
+        if (ADMgr.Instance != null)
+            ADMgr.Instance.TriggerADComplete(SDKType, "");
 
         // This is set on completion, but this class never reads or clears it.
         m_IsCompleted = true;
@@ -189,9 +189,9 @@ internal class GDTBannerADMgr : CADManager<GDTBannerADMgr>
     /// </summary>
     public void OnADLoadFail(string code_message)
     {
-        if (SingletonComponent<ADMgr>.Instance != null && m_WhenLoadFailIsReload)//加载失败时，预载下一条
+        if (ADMgr.Instance != null && m_WhenLoadFailIsReload)//加载失败时，预载下一条
         {
-            SingletonComponent<ADMgr>.Instance.TriggerADLoadFail(SDKType, code_message);
+            ADMgr.Instance.TriggerADLoadFail(SDKType, code_message);
         }
 
         if (m_IsDebug)
@@ -200,7 +200,7 @@ internal class GDTBannerADMgr : CADManager<GDTBannerADMgr>
 
     public void OnADLoadOk()
     {
-        SingletonComponent<ADMgr>.Instance.TriggerADLoadOk(SDKType, "ADVIDEO_LOAD_SUCCESS");
+        ADMgr.Instance.TriggerADLoadOk(SDKType, "ADVIDEO_LOAD_SUCCESS");
 
         if (m_IsDebug)
             Debug.Log("from android/ios, OnADLoadOk");        

@@ -141,8 +141,8 @@ internal class GDTInterADMgr : CADManager<GDTInterADMgr>
         if (m_IsDebug)
             Debug.Log("from android/ios, OnADShow");
 
-        if (SingletonComponent<ADMgr>.Instance != null)
-            SingletonComponent<ADMgr>.Instance.TriggerADShow(SDKType, "");
+        if (ADMgr.Instance != null)
+            ADMgr.Instance.TriggerADShow(SDKType, "");
     }
 
     public void OnADClose()
@@ -150,16 +150,16 @@ internal class GDTInterADMgr : CADManager<GDTInterADMgr>
         if (m_IsDebug)
             Debug.Log("from android/ios, OnADClose");
 
-        if (SingletonComponent<ADMgr>.Instance != null)
-            SingletonComponent<ADMgr>.Instance.TriggerADClose(SDKType, "ADVIDEO_CLOSE");
+        if (ADMgr.Instance != null)
+            ADMgr.Instance.TriggerADClose(SDKType, "ADVIDEO_CLOSE");
     }
     public void OnADComplete()
     {
         if (m_IsDebug)
             Debug.Log("from android/ios, OnADComplete");
 
-        if (SingletonComponent<ADMgr>.Instance != null)
-            SingletonComponent<ADMgr>.Instance.TriggerADComplete(SDKType, "");
+        if (ADMgr.Instance != null)
+            ADMgr.Instance.TriggerADComplete(SDKType, "");
 
         // This is set on completion, but close here requests no reward and nothing in this class
         // clears the flag.
@@ -170,9 +170,9 @@ internal class GDTInterADMgr : CADManager<GDTInterADMgr>
     {
         // code_message is forwarded unchanged, and only when m_WhenLoadFailIsReload is set; the
         // debug log runs either way.
-        if (SingletonComponent<ADMgr>.Instance != null && m_WhenLoadFailIsReload)//加载失败时，预载下一条
+        if (ADMgr.Instance != null && m_WhenLoadFailIsReload)//加载失败时，预载下一条
         {
-            SingletonComponent<ADMgr>.Instance.TriggerADLoadFail(SDKType, code_message);
+            ADMgr.Instance.TriggerADLoadFail(SDKType, code_message);
         }
 
         if (m_IsDebug)
@@ -180,7 +180,7 @@ internal class GDTInterADMgr : CADManager<GDTInterADMgr>
     }
     public void OnADLoadOk()
     {
-        SingletonComponent<ADMgr>.Instance.TriggerADLoadOk(SDKType, "ADVIDEO_LOAD_SUCCESS");
+        ADMgr.Instance.TriggerADLoadOk(SDKType, "ADVIDEO_LOAD_SUCCESS");
 
         if (m_IsDebug)
             Debug.Log("from android/ios, OnADLoadOk");        

@@ -139,8 +139,8 @@ internal class GDTRewardADMgr : CADManager<GDTRewardADMgr>
         if (m_IsDebug)
             Debug.Log("from android/ios, OnADShow");
 
-        if (SingletonComponent<ADMgr>.Instance != null)
-            SingletonComponent<ADMgr>.Instance.TriggerADShow(SDKType, "");
+        if (ADMgr.Instance != null)
+            ADMgr.Instance.TriggerADShow(SDKType, "");
     }
 
     /// <summary>
@@ -152,16 +152,16 @@ internal class GDTRewardADMgr : CADManager<GDTRewardADMgr>
         if (m_IsDebug)
             Debug.Log("from android/ios, OnADClose");
 
-        if (SingletonComponent<ADMgr>.Instance != null)
-            SingletonComponent<ADMgr>.Instance.TriggerADClose(SDKType, "ADVIDEO_CLOSE");
+        if (ADMgr.Instance != null)
+            ADMgr.Instance.TriggerADClose(SDKType, "ADVIDEO_CLOSE");
     }
     public void OnADComplete()
     {
         if (m_IsDebug)
             Debug.Log("from android/ios, OnADComplete");
 
-        if (SingletonComponent<ADMgr>.Instance != null)
-            SingletonComponent<ADMgr>.Instance.TriggerADComplete(SDKType, "");
+        if (ADMgr.Instance != null)
+            ADMgr.Instance.TriggerADComplete(SDKType, "");
 
         m_IsCompleted = true;
     }
@@ -170,8 +170,8 @@ internal class GDTRewardADMgr : CADManager<GDTRewardADMgr>
     /// </summary>
     public void OnADSkip()
     {
-        if (SingletonComponent<ADMgr>.Instance != null)
-            SingletonComponent<ADMgr>.Instance.TriggerADSkiped(SDKType, "");
+        if (ADMgr.Instance != null)
+            ADMgr.Instance.TriggerADSkiped(SDKType, "");
     }
 
     /// <summary>
@@ -180,9 +180,9 @@ internal class GDTRewardADMgr : CADManager<GDTRewardADMgr>
     /// </summary>
     public void OnADLoadFail(string code_message)
     {
-        if (SingletonComponent<ADMgr>.Instance != null && m_WhenLoadFailIsReload)//加载失败时，预载下一条
+        if (ADMgr.Instance != null && m_WhenLoadFailIsReload)//加载失败时，预载下一条
         {
-            SingletonComponent<ADMgr>.Instance.TriggerADLoadFail(SDKType, code_message);
+            ADMgr.Instance.TriggerADLoadFail(SDKType, code_message);
         }
 
         if (m_IsDebug)
@@ -190,7 +190,7 @@ internal class GDTRewardADMgr : CADManager<GDTRewardADMgr>
     }
     public void OnADLoadOk()
     {
-        SingletonComponent<ADMgr>.Instance.TriggerADLoadOk(SDKType, "ADVIDEO_LOAD_SUCCESS");
+        ADMgr.Instance.TriggerADLoadOk(SDKType, "ADVIDEO_LOAD_SUCCESS");
 
         if (m_IsDebug)
             Debug.Log("from android/ios, OnADLoadOk");        

@@ -66,11 +66,11 @@ public class NumberBoxHl : MonoBehaviour
         // every value from 0 to playerNumber.
         if (num <= 0)
         {
-            numberSprite.sprite = Resources.Load<Sprite>($"number0");
+            numberSprite.sprite = Resources.Load<Sprite>("number0");
         }
         else
         {
-            numberSprite.sprite = Resources.Load<Sprite>($"number{num.ToString()}");
+            numberSprite.sprite = Resources.Load<Sprite>($"number{num}");
         }
 
 

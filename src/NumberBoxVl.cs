@@ -68,11 +68,11 @@ public class NumberBoxVl : MonoBehaviour
         int num = playerNumber - actorCount;
         if (num <= 0)
         {
-            numberSprite.sprite = Resources.Load<Sprite>($"number0");
+            numberSprite.sprite = Resources.Load<Sprite>("number0");
         }
         else
         {
-            numberSprite.sprite = Resources.Load<Sprite>($"number{num.ToString()}");
+            numberSprite.sprite = Resources.Load<Sprite>($"number{num}");
         }
 
         // With nobody on it, the box sinks only while it is above its start height and otherwise
@@ -134,7 +134,7 @@ public class NumberBoxVl : MonoBehaviour
         numberSprite.sprite = Resources.Load<Sprite>($"number{ num}");
         if (num < 0)
         {
-            numberSprite.sprite = Resources.Load<Sprite>($"number0");
+            numberSprite.sprite = Resources.Load<Sprite>("number0");
         }
 
         if (actorCount == 0)

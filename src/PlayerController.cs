@@ -115,7 +115,7 @@ public class PlayerController : MonoBehaviour
         // hlSpeed.
         if (horizontalMove != 0)
         {
-            actor.faceRight = horizontalMove>0 ? true : false;
+            actor.faceRight = horizontalMove>0;
             actor.state = (int)ActorAniamtionState.Run;
         }
         else
@@ -141,10 +141,7 @@ public class PlayerController : MonoBehaviour
        
         if (isGround)
         {
-            if (isGround)
-            {
-                rb.velocity = new Vector2(rb.velocity.x, vlForce);
-            }
+            rb.velocity = new Vector2(rb.velocity.x, vlForce);
         }
 
     }
@@ -302,19 +299,17 @@ public class PlayerController : MonoBehaviour
         {
             case "Collection":
                 brocast.Type = ActionType.Collection;
-                RepeatedField<int> param1 = new RepeatedField<int>();
-                param1.Add(CollectionGold.s_Instance.GetCollectionSpriteIndex(collision.gameObject.GetComponent<SpriteRenderer>()));
-                param = param1;
+                param = new RepeatedField<int>();
+                param.Add(CollectionGold.s_Instance.GetCollectionSpriteIndex(collision.gameObject.GetComponent<SpriteRenderer>()));
                 brocast.IParams = param;
                 SessionComponent.Instance.Session.Send(brocast);
                 break;
 
             case "CountDown":
                 brocast.Type = ActionType.Countdown;
-                RepeatedField<int> param2 = new RepeatedField<int>();
+                param = new RepeatedField<int>();
                 // A collider no longer in BtnCountDown's table reports index 0.
-                param2.Add(BtnCountDown.s_Instance.GetColliderIndex(collision.gameObject.GetComponent<BoxCollider2D>()));
-                param = param2;
+                param.Add(BtnCountDown.s_Instance.GetColliderIndex(collision.gameObject.GetComponent<BoxCollider2D>()));
                 brocast.IParams = param;
                 SessionComponent.Instance.Session.Send(brocast);
                 break;

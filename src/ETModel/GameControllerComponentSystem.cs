@@ -243,7 +243,7 @@ namespace ETModel
         {
             try
             {
-                G2C_LeaveGame_NttAck response = (G2C_LeaveGame_NttAck)await SessionComponent.Instance.Session.Call(new C2G_LeaveGame_NttReq());
+                await SessionComponent.Instance.Session.Call(new C2G_LeaveGame_NttReq());
 
             }
             catch (System.Exception) { }

@@ -107,10 +107,6 @@ namespace ETModel
             RepeatedField<GamerData> gamerDatas = msg.GamerDatas;
             for (int i = 0; i < gamerDatas.Count; i++)
             {
-                if (self.Get(gamerDatas[i].UserID) == null)
-                {
-                    continue;
-                }
                 Gamer gamer = self.Get(gamerDatas[i].UserID);
                 if (gamer == null)
                 {

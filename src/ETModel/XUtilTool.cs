@@ -34,7 +34,7 @@ namespace ETModel
             // Returns everything before the last '/', e.g. "ui/login/x" gives "ui/login".
             for (int i = path.Length - 1; i >= 0; i--)
             {
-                if ((path[i]).ToString() == "/")
+                if (path[i] == '/')
                 {
                     return path.Substring(0, i);
                 }
