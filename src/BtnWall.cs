@@ -25,14 +25,13 @@ public class BtnWall : MonoBehaviour
     [SerializeField]
     protected GameObject moveItem;
 
-    protected Vector3 m_initialPos;
+    protected Vector3 m_initialScale;
 
 
     private void Awake()
     {
-        // Holds the starting scale, not a position, so that a returning button can tween the wall
-        // back to it.
-        m_initialPos = moveItem.transform.localScale;
+        // Keeps the starting scale, so that a returning button can tween the wall back to it.
+        m_initialScale = moveItem.transform.localScale;
     }
 
 
@@ -129,7 +128,7 @@ public class BtnWall : MonoBehaviour
         if (isBack && _need)
         {
             btn_On.SetActive(true);
-            moveItem.transform.DOScale(m_initialPos, scaleTime);
+            moveItem.transform.DOScale(m_initialScale, scaleTime);
             return;
         }
 

@@ -42,10 +42,10 @@ public class KSADFullScreenADMgr : CADManager<KSADFullScreenADMgr>
             return EADSDKType.KSFullScreen;
         }
     }
-    private AndroidJavaClass _ttADJC;
+    private AndroidJavaClass _ksADJC;
     /// <summary>
     /// AppKey is read only here, so SetAPPKEY has to run before InitSDK. If there is no current
-    /// activity, nothing is bound and _ttADJC stays null, so ADShow returns false.
+    /// activity, nothing is bound and _ksADJC stays null, so ADShow returns false.
     /// </summary>
     public override void InitSDK()
     {
@@ -57,16 +57,16 @@ public class KSADFullScreenADMgr : CADManager<KSADFullScreenADMgr>
             {
                 try
                 {
-                    _ttADJC = new AndroidJavaClass("com.dordabex.kssdk.KSADBridge");
-                    if (_ttADJC != null)
+                    _ksADJC = new AndroidJavaClass("com.dordabex.kssdk.KSADBridge");
+                    if (_ksADJC != null)
                     {
                         if (m_IsDebug)
                         {
-                            _ttADJC.CallStatic("enableDebug", m_IsDebug, m_IsDebug);
+                            _ksADJC.CallStatic("enableDebug", m_IsDebug, m_IsDebug);
                         }
-                        // If bind throws, _ttADJC has already been assigned, so later ADShow calls
+                        // If bind throws, _ksADJC has already been assigned, so later ADShow calls
                         // still go into the bridge.
-                        _ttADJC.CallStatic("bind", jo, AppKey);
+                        _ksADJC.CallStatic("bind", jo, AppKey);
                     }
                     else
                     {
@@ -92,14 +92,14 @@ public class KSADFullScreenADMgr : CADManager<KSADFullScreenADMgr>
     public override bool ADShow()
     {
         base.ADShow();
-        if (_ttADJC != null)
+        if (_ksADJC != null)
         {
             try
             {
                 // One bridge call both loads and shows. True only means the call went through; the
                 // outcome arrives later through LoadOk or LoadFail. PosID is read on every call,
                 // so it can change after InitSDK.
-                _ttADJC.CallStatic("LoadFullScreen", PosID);
+                _ksADJC.CallStatic("LoadFullScreen", PosID);
                 return true;
             }
             catch (System.Exception e)

@@ -40,10 +40,10 @@ public class KSADInterstitialADMgr : CADManager<KSADInterstitialADMgr>
             return EADSDKType.KSInterstitial;
         }
     }
-    private AndroidJavaClass _ttADJC;
+    private AndroidJavaClass _ksADJC;
     /// <summary>
     /// Debug logging is enabled only in debug builds. AppKey is sent once by bind, so set it first.
-    /// With no current activity, _ttADJC stays null and every ADShow returns false.
+    /// With no current activity, _ksADJC stays null and every ADShow returns false.
     /// </summary>
     public override void InitSDK()
     {
@@ -55,16 +55,16 @@ public class KSADInterstitialADMgr : CADManager<KSADInterstitialADMgr>
             {
                 try
                 {
-                    _ttADJC = new AndroidJavaClass("com.dordabex.kssdk.KSADBridge");
-                    if (_ttADJC != null)
+                    _ksADJC = new AndroidJavaClass("com.dordabex.kssdk.KSADBridge");
+                    if (_ksADJC != null)
                     {
                         if (m_IsDebug)
                         {
-                            _ttADJC.CallStatic("enableDebug", m_IsDebug, m_IsDebug);
+                            _ksADJC.CallStatic("enableDebug", m_IsDebug, m_IsDebug);
                         }
-                        // A throw from bind is only logged. _ttADJC is already set, so ADShow
+                        // A throw from bind is only logged. _ksADJC is already set, so ADShow
                         // still attempts calls.
-                        _ttADJC.CallStatic("bind", jo, AppKey);
+                        _ksADJC.CallStatic("bind", jo, AppKey);
                     }
                     else
                     {
@@ -90,13 +90,13 @@ public class KSADInterstitialADMgr : CADManager<KSADInterstitialADMgr>
     public override bool ADShow()
     {
         base.ADShow();
-        if (_ttADJC != null)
+        if (_ksADJC != null)
         {
             try
             {
                 // Loading and showing are one step here. A true result means the bridge call
                 // returned, not that an ad appeared. PosID is read at call time.
-                _ttADJC.CallStatic("LoadInterAd", PosID);
+                _ksADJC.CallStatic("LoadInterAd", PosID);
                 return true;
             }
             catch (System.Exception e)

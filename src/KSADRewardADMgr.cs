@@ -41,7 +41,7 @@ public class KSADRewardADMgr : CADManager<KSADRewardADMgr>
             return EADSDKType.KSVideo;
         }
     }
-    private AndroidJavaClass _ttADJC;
+    private AndroidJavaClass _ksADJC;
     /// <summary>
     /// AppKey must be set before this runs, because bind reads it only here. No current activity
     /// means no bridge, and ADShow then returns false.
@@ -56,16 +56,16 @@ public class KSADRewardADMgr : CADManager<KSADRewardADMgr>
             {
                 try
                 {
-                    _ttADJC = new AndroidJavaClass("com.dordabex.kssdk.KSADBridge");
-                    if (_ttADJC != null)
+                    _ksADJC = new AndroidJavaClass("com.dordabex.kssdk.KSADBridge");
+                    if (_ksADJC != null)
                     {
                         if (m_IsDebug)
                         {
-                            _ttADJC.CallStatic("enableDebug", m_IsDebug, m_IsDebug);
+                            _ksADJC.CallStatic("enableDebug", m_IsDebug, m_IsDebug);
                         }
-                        // If this throws, _ttADJC keeps its value and ADShow keeps calling the
+                        // If this throws, _ksADJC keeps its value and ADShow keeps calling the
                         // bridge.
-                        _ttADJC.CallStatic("bind", jo, AppKey);
+                        _ksADJC.CallStatic("bind", jo, AppKey);
                     }
                     else
                     {
@@ -88,13 +88,13 @@ public class KSADRewardADMgr : CADManager<KSADRewardADMgr>
     public override bool ADShow()
     {
         base.ADShow();
-        if (_ttADJC != null)
+        if (_ksADJC != null)
         {
             try
             {
                 // Load and show happen in one call. The result comes back asynchronously through
                 // LoadOk or LoadFail. True only means no exception was thrown.
-                _ttADJC.CallStatic("LoadRewardAd", PosID);
+                _ksADJC.CallStatic("LoadRewardAd", PosID);
                 return true;
             }
             catch (System.Exception e)

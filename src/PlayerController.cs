@@ -51,7 +51,7 @@ public class PlayerController : MonoBehaviour
 
     public  MapType curMapType = MapType.Common;
     private bool down = false;
-    private bool x = false;
+    private bool headOffsetSettled = false;
 
     void Awake()
     {
@@ -153,9 +153,9 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     void SpringUpdate()
     {
-        if (GameController.Instance.allActors.TryGetValue(actor.id - 1, out Actor actor1))
+        if (GameController.Instance.allActors.TryGetValue(actor.id - 1, out Actor prevActor))
         {
-            float distance = Vector2.Distance(this.transform.position, actor1.transform.position);
+            float distance = Vector2.Distance(this.transform.position, prevActor.transform.position);
             if (distance < 2.5f)
             {
                 this.actor.springJoint.frequency = 0.01f;
@@ -170,20 +170,20 @@ public class PlayerController : MonoBehaviour
             }
         }
 
-        if (GameController.Instance.allActors.TryGetValue(actor.id + 1, out Actor actor2))
+        if (GameController.Instance.allActors.TryGetValue(actor.id + 1, out Actor nextActor))
         {
-            float distance = Vector2.Distance(this.transform.position, actor2.transform.position);
+            float distance = Vector2.Distance(this.transform.position, nextActor.transform.position);
             if (distance < 2.5f)
             {
-                actor2.springJoint.frequency = 0.01f;
+                nextActor.springJoint.frequency = 0.01f;
             }
             else if (distance < 4f)
             {
-                actor2.springJoint.frequency = linearK * distance + linearA;
+                nextActor.springJoint.frequency = linearK * distance + linearA;
             }
             else
             {
-                actor2.springJoint.frequency = 6f;
+                nextActor.springJoint.frequency = 6f;
             }
         }
     }
@@ -445,7 +445,7 @@ public class PlayerController : MonoBehaviour
             {
                 if (actor.CurState == ActorAniamtionState.Idle)
                 {
-                    if (!x)
+                    if (!headOffsetSettled)
                     {
                         if (d_value != transform.position - actor.transform.position)
                         {
@@ -453,7 +453,7 @@ public class PlayerController : MonoBehaviour
                         }
                         else
                         {
-                            x = true;
+                            headOffsetSettled = true;
                         }
                     }
                  
@@ -463,7 +463,7 @@ public class PlayerController : MonoBehaviour
                 }
                 else
                 {
-                    x = false;
+                    headOffsetSettled = false;
                     actor.needSync = true;
                 }
             }

@@ -10,10 +10,10 @@ public class TipContent : MonoBehaviour, MsgRegister
         public Color color;
         public FontStyle tipStyle;
 
-        public void setValues(string t, Color a, FontStyle type)
+        public void setValues(string text, Color textColor, FontStyle type)
         {
-            tip = t;
-            color = a;
+            tip = text;
+            color = textColor;
             tipStyle = type;
         }
     }

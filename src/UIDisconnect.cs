@@ -13,14 +13,14 @@ public class UIDisconnect : BaseUI
     {
         quitBtn = GetComponentInChildren<Button>();
         quitBtn.onClick.RemoveAllListeners();
-        quitBtn.onClick.AddListener(OnCilciBackToGameLogin);
+        quitBtn.onClick.AddListener(OnClickBackToGameLogin);
         // The game ends as soon as this panel starts.
         GameController.Instance.GameOver();
     }
 
     bool inGame;
 
-    public async void OnCilciBackToGameLogin()
+    public async void OnClickBackToGameLogin()
     {
         UIManager.Instance.HideUI("UIDisconnect");
         // Hides this panel and switches scene before reconnecting.

@@ -23,7 +23,7 @@ namespace ETModel
         /// Kept on the system, not the Gamer, so every locally controlled Gamer shares this one
         /// timer.
         /// </summary>
-        private float umloadPosTimer=0f;
+        private float uploadPosTimer=0f;
         private Vector3 tempPos;
         public override void Update(Gamer self)
         {
@@ -32,14 +32,14 @@ namespace ETModel
             {
                 // At 60 fps the timer reaches about 0.033 on the third frame, so uploads run about
                 // 20 times a second.
-                if (umloadPosTimer > 0.025f)
+                if (uploadPosTimer > 0.025f)
                 {
-                    umloadPosTimer = 0;
+                    uploadPosTimer = 0;
                     GamerSystem.UpLoadPR(self);
                 }
                 else
                 {
-                    umloadPosTimer += Time.deltaTime;
+                    uploadPosTimer += Time.deltaTime;
                 }
             }
             else

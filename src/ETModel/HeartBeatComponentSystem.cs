@@ -44,12 +44,12 @@ namespace ETModel
         {
             try
             {
-                float tp = Time.realtimeSinceStartup;
+                float sendTime = Time.realtimeSinceStartup;
                 self.HeartBeatLock = true;
                 var r2CHeartBeat = (R2C_HeartBeat) await SessionComponent.Instance.Session.Call(new C2R_HeartBeat());
                 self.HeartBeatLock = false;
                 // Round trip in real seconds.
-                HeartBeatComponent.Ping = Time.realtimeSinceStartup - tp;
+                HeartBeatComponent.Ping = Time.realtimeSinceStartup - sendTime;
             }
             catch (Exception e)
             {

@@ -24,9 +24,9 @@ namespace ETModel
             return bytesLength.ToString("0.0") + "b";
         }
 
-        public static string GetABFileDictionary(string path, string fileName)
+        public static string GetABFileDirectory(string path, string fileName)
         {
-            if (!ContainsDictionary("/"))
+            if (!ContainsDirectory("/"))
             {
                 return path;
             }
@@ -43,7 +43,7 @@ namespace ETModel
             return path;
         }
 
-        public static bool ContainsDictionary(string fileName)
+        public static bool ContainsDirectory(string fileName)
         {
             return fileName.Contains("/");
         }
