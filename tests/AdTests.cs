@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Job 12: the ad managers the config names, AdMgrHelper's order and 180 s window, and the SDK
+    /// The ad managers the config names, AdMgrHelper's order and 180 s window, and the SDK
     /// callbacks the host's send delivers.
     /// </summary>
     [Collection("Game")]

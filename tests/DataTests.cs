@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Job 14: DataPersist's xor'd file and PlayerPrefs, and LocalDB's helpers over them.
+    /// DataPersist's xor'd file and PlayerPrefs, and LocalDB's helpers over them.
     /// </summary>
     [Collection("Game")]
     public class DataTests

@@ -48,9 +48,6 @@ namespace Tests
             }
         }
 
-        /// <summary>
-        /// Forgets the engine, ET and the game's static state left by an earlier run in this process.
-        /// </summary>
         private static void CopyFolder(string from, string to)
         {
             foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
@@ -61,6 +58,9 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// Forgets the engine, ET and the game's static state left by an earlier run in this process.
+        /// </summary>
         public static void ResetStatics()
         {
             Engine.Reset();

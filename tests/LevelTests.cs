@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs 6, 7, 8 and 9: the level props, the door and the next map, fail and reset, game over;
+    /// The level props, the door and the next map, fail and reset, game over;
     /// then the rules they rest on: broadcasts reach the same prop by index on every client, and
     /// actors are back on their born points after a reload.
     /// </summary>

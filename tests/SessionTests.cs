@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs 10 and 11: a gamer leaving, a kick, and the server going away and coming back.
+    /// A gamer leaving, a kick, and the server going away and coming back.
     /// </summary>
     [Collection("Game")]
     public class SessionTests

@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs 1, 3, 4 and 5: the start, matching, entering a room, moving and syncing.
+    /// The start, matching, entering a room, moving and syncing.
     /// </summary>
     [Collection("Game")]
     public class StartTests

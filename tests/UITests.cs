@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Job 13: tips, HideAllUI and BaseActivity's queue, entered by their public calls in GameLogin.
+    /// Tips, HideAllUI and BaseActivity's queue, entered by their public calls in GameLogin.
     /// </summary>
     [Collection("Game")]
     public class UITests

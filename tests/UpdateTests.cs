@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Job 2: the update screen, against a copy of res/ whose bundle list names two blank bundles.
+    /// The update screen, against a copy of res/ whose bundle list names two blank bundles.
     /// </summary>
     [Collection("Game")]
     public class UpdateTests
