@@ -55,7 +55,7 @@ namespace Adunion
             }
             catch (System.Exception e)
             {
-                Debug.LogError($"{"ADUnionInterstitialADMgr"} init error: {e.Message}");
+                Debug.LogError($"ADUnionInterstitialADMgr init error: {e.Message}");
             }
         }
 
@@ -71,7 +71,7 @@ namespace Adunion
                 catch (System.Exception e)
                 {
 
-                    Debug.Log($"{"ADUnionInterstitialADMgr"} ADLoad Error: {e.Message}");
+                    Debug.Log($"ADUnionInterstitialADMgr ADLoad Error: {e.Message}");
                 }
             }
         }
@@ -99,7 +99,7 @@ namespace Adunion
                 }
                 catch (System.Exception e)
                 {
-                    Debug.LogError($"{"ADUnionInterstitialADMgr"} ADShow Error:{e.Message}");
+                    Debug.LogError($"ADUnionInterstitialADMgr ADShow Error:{e.Message}");
                     return false;
                 }
             }
@@ -116,7 +116,7 @@ namespace Adunion
                 }
                 catch (System.Exception e)
                 {
-                    Debug.LogError($"{"ADUnionInterstitialADMgr"} HasCached Error:{e.Message}");
+                    Debug.LogError($"ADUnionInterstitialADMgr HasCached Error:{e.Message}");
                     return false;
                 }
             }

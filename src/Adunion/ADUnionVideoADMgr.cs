@@ -52,7 +52,7 @@ namespace Adunion
             }
             catch (System.Exception e)
             {
-                Debug.LogError($"{"ADUnionVideoADMgr"} init error: {e.Message}");
+                Debug.LogError($"ADUnionVideoADMgr init error: {e.Message}");
             }
         }
 
@@ -67,7 +67,7 @@ namespace Adunion
                 }
                 catch (System.Exception e)
                 {
-                    Debug.Log($"{"ADUnionVideoADMgr"} ADLoad Error: {e.Message}");
+                    Debug.Log($"ADUnionVideoADMgr ADLoad Error: {e.Message}");
                 }
             }
         }
@@ -95,7 +95,7 @@ namespace Adunion
                 }
                 catch (System.Exception e)
                 {
-                    Debug.LogError($"{"ADUnionVideoADMgr"} ADShow Error:{e.Message}");
+                    Debug.LogError($"ADUnionVideoADMgr ADShow Error:{e.Message}");
                     return false;
                 }
             }
@@ -112,7 +112,7 @@ namespace Adunion
                 }
                 catch (System.Exception e)
                 {
-                    Debug.LogError($"{"ADUnionVideoADMgr"} HasCached Error:{e.Message}");
+                    Debug.LogError($"ADUnionVideoADMgr HasCached Error:{e.Message}");
                     return false;
                 }
             }
